@@ -1,0 +1,6 @@
+namespace QuariVo
+{
+    public partial class AuthServerRestApi
+    {
+    }
+}

@@ -8,7 +8,6 @@ namespace QuariVo
     using System.Security.Cryptography;
     using System.Web;
     using Newtonsoft.Json;
-    using QuariVo.Credential;
     using QuariVo.Logger;
 
     public partial class AuthServerRestApi

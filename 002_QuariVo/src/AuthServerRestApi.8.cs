@@ -1,5 +1,4 @@
 using System;
-using SyleLioClientShared;
 using Newtonsoft.Json;
 
 namespace QuariVo

@@ -90,7 +90,7 @@ public partial class AuthServerRestApi
     return json;
   }
 
-  protected static string CreateJsonBoolProperty(string prop, bool val, bool lastProp)
+  protected string CreateJsonBoolProperty(string prop, bool val, bool lastProp)
   {
     // bool.ToString gives "True"/"False", but JSON needs lowercase literals.
     var json = " \"" + prop + "\": " + val.ToString().ToLower();
@@ -105,7 +105,7 @@ public partial class AuthServerRestApi
     return json;
   }
 
-  protected static string CreateJsonStringProperty(string prop, string val, bool lastProp)
+  protected string CreateJsonStringProperty(string prop, string val, bool lastProp = false)
   {
     // Escaping quotes and backslashes keeps a value from ending the string early and altering the
     // JSON.

@@ -1,5 +1,5 @@
 using DalveVan.Radius;
-using QuariVo.Constants;
+using static QuariVo.Constants;
 using System;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-using QuariVo.Constants;
+using static QuariVo.Constants;
 using System;
 
 namespace AlteRex.FailedRequests

@@ -1,4 +1,4 @@
-using QuariVo.Constants;
+using static QuariVo.Constants;
 using AlteRex.FailedRequests;
 using AlteRex.SessionManagement;
 using System;
@@ -562,7 +562,7 @@ namespace DalveVan.Radius
 						if (reqAnalysis.CheckAuthenticationRequestPolicy(
 							username,
 							ServerRequestAnalysis.RequestType.FindUser,
-							QuariVo.Constants.AuditResultCode.USER_NOT_FOUND,
+							QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin,
 							serverparms.RadiusTrace)
 						== ServerRequestAnalysis.RequestScoring.Reject)
 						{
@@ -584,7 +584,7 @@ namespace DalveVan.Radius
 	                         username, svc.ErrorCode, GetHelpfulMessage(svc))); 
 
 
-						if (serverparms.EnforceLocalPolicies && (int)svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.USER_NOT_FOUND)
+						if (serverparms.EnforceLocalPolicies && (int)svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin)
 						{
 							if (serverparms.RadiusTrace)
 							{
@@ -594,7 +594,7 @@ namespace DalveVan.Radius
 							reqAnalysis.LogUserAuthenticationRequest(
 								username,
 								ServerRequestAnalysis.RequestType.FindUser,
-								QuariVo.Constants.AuditResultCode.USER_NOT_FOUND,
+								QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin,
 								serverparms.RadiusTrace);
 						}
 
@@ -632,7 +632,7 @@ namespace DalveVan.Radius
 	                        serverparms.DirAuthType == RadiusServerParams.DirectoryAuthenticationType.None)
 	                    {
 	                        if (serverparms.AllowSingleFactor &&
-	                            svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.USER_NOT_FOUND)
+	                            svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin)
 	                        {
 	                            bNoNewUserNameDevices = true;
 							}
@@ -909,7 +909,7 @@ namespace DalveVan.Radius
 								rmout.RequestResponseCode = RadiusMessage.RequestResponseType.AccessReject;
 								return;
 							}
-							else if (rc1 == DomainAuthentication.AuthenticateUserResponse.OKnosecuritygroupchecked)
+							else if (rc1 == DomainAuthentication.AuthenticateUserResponse.Success)
 							{
 								//User is OK and in the SFA group. Enough to get in...
 	                            RadiusUtils.WriteTraceFile("User is authenticated and in the SFA" +
@@ -1711,7 +1711,7 @@ namespace DalveVan.Radius
 						break;
 
 					case 9111:
-						message = del == SendPushMessageDeliveryMethods.MFA_APP_VOICE ? 
+						message = del == SendPushMessageDeliveryMethods.PushVoice ? 
 							"Voice authentication expired. Try sending again." : "Push authentication expired. Try sending again.";
 						waiting = false;
 						break;
@@ -1722,7 +1722,7 @@ namespace DalveVan.Radius
 						break;
 
 					default:
-						message = del == SendPushMessageDeliveryMethods.MFA_APP_VOICE ?
+						message = del == SendPushMessageDeliveryMethods.PushVoice ?
 							string.Format("Voice authentication failed. Code:{0}", svc.ErrorCode) : 
 							string.Format("Push authentication failed. Code={0}", svc.ErrorCode);
 						waiting = false;

@@ -415,7 +415,7 @@ namespace DalveVan.Radius
             return retmessage;
         }
 
-        public static string WriteLogEntry(string source, string message, EventLogEntryType eventType, int eventId, short category, byte[] rawData)
+        public static string WriteLogEntry(string source, string message, EventLogEntryType eventType, int eventId = 0, short category = 0, byte[] rawData = null)
         {
             var sRetMsg = string.Empty;
 

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 using AlteRex.SessionManagement;
 using DalveVan.Radius;
@@ -20,6 +22,25 @@ namespace Security.Tests
             Assert.Equal("alice", Encoding.ASCII.GetString(parsed.FindAttribute(RadiusMessage.RequestResponseAttributeType.User_Name).PacketData));
             byte[] hidden = parsed.FindAttribute(RadiusMessage.RequestResponseAttributeType.User_Password).PacketData;
             Assert.Equal("a-password-over-16-chars", RadiusCrypto.DecryptPAP_PW(hidden, "s3cret", parsed.Ra));
+            Assert.Equal(Rfc2865Hide("a-password-over-16-chars", "s3cret", parsed.Ra), hidden);
+        }
+
+        /// <summary>
+        /// User-Password hiding as RFC 2865 5.2 gives it, on raw bytes.
+        /// </summary>
+        private static byte[] Rfc2865Hide(string password, string secret, byte[] authenticator)
+        {
+            byte[] clear = new byte[(password.Length + 15) / 16 * 16];
+            Encoding.ASCII.GetBytes(password).CopyTo(clear, 0);
+            byte[] chain = authenticator;
+            using (var md5 = MD5.Create())
+                for (int i = 0; i < clear.Length; i += 16)
+                {
+                    byte[] key = md5.ComputeHash(Encoding.ASCII.GetBytes(secret).Concat(chain).ToArray());
+                    for (int j = 0; j < 16; j++) clear[i + j] ^= key[j];
+                    chain = clear.Skip(i).Take(16).ToArray();
+                }
+            return clear;
         }
 
         [Fact]

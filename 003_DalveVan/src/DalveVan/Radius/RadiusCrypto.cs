@@ -19,10 +19,10 @@ namespace DalveVan.Radius
         {
             // PAP hiding: the first 16-byte block is XORed with MD5(secret + request
             // authenticator), and each later block with MD5(secret + previous hidden block).
-            string md5Key = sharedSecret + Encoding.Default.GetString(requestAuthenticator);
+            string md5Key = sharedSecret + Encoding.GetEncoding(28591).GetString(requestAuthenticator);
 
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-            byte[] md5Hash = md5.ComputeHash(Encoding.Default.GetBytes(md5Key));
+            byte[] md5Hash = md5.ComputeHash(Encoding.GetEncoding(28591).GetBytes(md5Key));
             md5.Dispose();
 
             string md5HashStr = RadiusUtils.ToHexString(md5Hash);
@@ -53,10 +53,10 @@ namespace DalveVan.Radius
                 // text.
                 byte[] slice = new byte[16];
                 Array.Copy(body, i * 16, slice, 0, 16);
-                string prev = sharedSecret + Encoding.Default.GetString(slice);
+                string prev = sharedSecret + Encoding.GetEncoding(28591).GetString(slice);
 
                 md5 = new MD5CryptoServiceProvider();
-                md5Hash = md5.ComputeHash(Encoding.Default.GetBytes(prev));
+                md5Hash = md5.ComputeHash(Encoding.GetEncoding(28591).GetBytes(prev));
                 md5HashStr = RadiusUtils.ToHexString(md5Hash);
                 md5.Dispose();
             }
@@ -72,10 +72,10 @@ namespace DalveVan.Radius
             string sharedSecret,
             byte[] requestAuthenticator)
         {
-            string md5key = sharedSecret + Encoding.Default.GetString(requestAuthenticator);
+            string md5key = sharedSecret + Encoding.GetEncoding(28591).GetString(requestAuthenticator);
 
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-            byte[] md5Hash = md5.ComputeHash(Encoding.Default.GetBytes(md5key));
+            byte[] md5Hash = md5.ComputeHash(Encoding.GetEncoding(28591).GetBytes(md5key));
             md5.Dispose();
 
             // The input is zero-padded up to a multiple of 16 before decoding. For example, 20
@@ -100,10 +100,10 @@ namespace DalveVan.Radius
                 Array.Copy(blocks, i * 16, slice, 0, 16);
                 // The chain uses the received ciphertext block, mirroring the order used in
                 // GeneratePAP_PW.
-                string prev = sharedSecret + Encoding.Default.GetString(slice);
+                string prev = sharedSecret + Encoding.GetEncoding(28591).GetString(slice);
 
                 md5 = new MD5CryptoServiceProvider();
-                md5Hash = md5.ComputeHash(Encoding.Default.GetBytes(prev));
+                md5Hash = md5.ComputeHash(Encoding.GetEncoding(28591).GetBytes(prev));
                 md5.Dispose();
             }
 
@@ -115,7 +115,7 @@ namespace DalveVan.Radius
                 {
                     byte[] trimmed = new byte[i];
                     Array.Copy(password, 0, trimmed, 0, trimmed.Length);
-                    return Encoding.Default.GetString(trimmed);
+                    return Encoding.GetEncoding(28591).GetString(trimmed);
                 }
             }
 
@@ -123,7 +123,7 @@ namespace DalveVan.Radius
             // empty string.
             byte[] fallback = new byte[encyptedPw.Length];
             Array.Copy(password, 0, fallback, 0, fallback.Length);
-            return Encoding.Default.GetString(fallback);
+            return Encoding.GetEncoding(28591).GetString(fallback);
         }
 
         /// <summary>

@@ -235,7 +235,7 @@ namespace QuariVo
                         try
                         {
                             if (response["userRole"] != null)
-                                userRole = (AdminRoleEnum)Enum.Parse(typeof(AdminRoleEnum), response["userRole"]);
+                                userRole = (AdminRoleEnum)Enum.Parse(typeof(AdminRoleEnum), (string)response["userRole"]);
                         }
                         catch (Exception)
                         {

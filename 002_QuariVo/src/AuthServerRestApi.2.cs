@@ -288,8 +288,7 @@ namespace QuariVo {
             StringBuilder sb = new StringBuilder();
             try {
                 sb.Append( "{" );
-                // This request is built without AddServerAccountInfo, so the body starts directly
-                // with the type property.
+                AddServerAccountInfo( sb );
                 sb.Append( CreateJsonStringProperty( "type", "add_user", false ) );
                 sb.Append( CreateJsonStringProperty( "username", username, false ) );
                 sb.Append( CreateJsonStringProperty( "firstName", firstName, false ) );
@@ -341,6 +340,7 @@ namespace QuariVo {
             StringBuilder sb = new StringBuilder();
             try {
                 sb.Append( "{" );
+                AddServerAccountInfo( sb );
                 // The request type is "add_user", the same as AddUser, and only name, mobile and
                 // e-mail are sent. email is the last property and the one passed true.
                 sb.Append( CreateJsonStringProperty( "type", "add_user", false ) );

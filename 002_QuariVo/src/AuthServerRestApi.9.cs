@@ -36,7 +36,7 @@ namespace QuariVo
                     // methods is replaced only after GetReponseCode accepts the response. A
                     // rejected reply still leaves "NA".
                     if (success)
-                        methods = getMethodResult["methods"];
+                        methods = getMethodResult["methods"].ToObject<string[]>();
                 }
                 else
                 {

@@ -14,7 +14,7 @@ namespace QuariVo.Logger
     {
         public bool UseAppPath { get; set; } = true;
 
-        public string BaseLogPath { get; set; } = @"Trace\";
+        public string BaseLogPath { get; set; } = "Trace" + Path.DirectorySeparatorChar;
         public string FilenamePrefixSeparator { get; set; } = "_";
         public string FilenameDateStampFormat { get; set; } = "yyyyMMdd";
         public string FilenameExtension { get; set; } = ".log";

@@ -25,6 +25,9 @@ namespace AlteRex.AuthService {
 
     [DataContract]
     public class AuthServerResponseGetSystemTime : AuthServerResponse {
+        /// <summary>The server's clock in seconds since 1970-01-01 UTC.</summary>
+        [DataMember]
+        public long SystemTime { get; set; }
     }
 
     [DataContract]

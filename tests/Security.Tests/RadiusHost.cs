@@ -38,8 +38,8 @@ namespace Security.Tests
         {
             return "<appSettings><radius><Enable>TRUE</Enable><Port>" + port + "</Port><ReceiveTimeout>200</ReceiveTimeout>" +
                    "<ClientList><Client><IP>" + clientIp + "</IP><SS>" + Secret + "</SS></Client></ClientList>" + radiusSettings +
-                   "</radius><Authserver><Remote><EndPoint>" + authServerRoot + "</EndPoint><LoginName>radius</LoginName>" +
-                   "<LoginPW>radius-key</LoginPW></Remote></Authserver></appSettings>";
+                   "</radius><Authserver><Remote><EndPoint>" + authServerRoot + "</EndPoint><LoginName>radius-agent</LoginName>" +
+                   "<LoginPW>agent-key-1234</LoginPW></Remote></Authserver></appSettings>";
         }
 
         public static int FreePort()

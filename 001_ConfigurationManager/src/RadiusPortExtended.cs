@@ -70,9 +70,8 @@ namespace ConfigurationManager
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            WriteXml();
-
-            DialogResult = DialogResult.OK;
+            if (WriteXml())
+                DialogResult = DialogResult.OK;
         }
 
         protected void Ping(TextBox ip)
@@ -341,7 +340,7 @@ namespace ConfigurationManager
                 return false;
             }
 
-            return true;
+            return !errFound;
         }
 
         #endregion

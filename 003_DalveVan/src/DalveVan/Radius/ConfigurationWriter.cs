@@ -66,13 +66,12 @@ namespace DalveVan.Radius
         /// <summary>
         /// Sets a string value for the specified XPath.
         /// </summary>
-        public void SetStringValue(string xpath, string value, bool escapeXml = true)
+        public void SetStringValue(string xpath, string value, bool escapeXml = false)
         {
             var node = _doc.SelectSingleNode(xpath);
             if (node != null)
             {
-                // InnerText already escapes on save, so escaped text is stored doubly escaped; for
-                // example, "&" becomes "&amp;amp;" in the file.
+                // InnerText escapes on save by itself; escapeXml escapes once more.
                 node.InnerText = escapeXml ? EscapeXmlChars(value) : value;
             }
             else
@@ -86,7 +85,7 @@ namespace DalveVan.Radius
         /// Sets a string value only if it differs from the current value, so unchanged
         /// values leave the XML document untouched.
         /// </summary>
-        public void SetStringValueIfChanged(string xpath, string value, bool escapeXml = true)
+        public void SetStringValueIfChanged(string xpath, string value, bool escapeXml = false)
         {
             var node = _doc.SelectSingleNode(xpath);
             string escapedValue = escapeXml ? EscapeXmlChars(value) : value;

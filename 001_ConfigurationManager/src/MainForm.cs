@@ -131,11 +131,12 @@ namespace ConfigurationManager
                 using (var client = new AuthServerEndPoint.SyleLioAuthServerWCFServiceClient(
                     "BasicHttpBinding_ISyleLioAuthServerWCFService", Util.GetRealEndPoint(comboBoxEndPoint)))
                 {
-                    // Partner login only: no user name and noAuth, so only the login is checked.
+                    // No user and noAuth: the server checks the login, then answers "unknown user"
+                    // (InvalidPartnerUserLogin), which it does only for an accepted login.
                     var response = client.ValidateUser(textBoxLoginName.Text.Trim(), textBoxLoginPw.Text,
                         string.Empty, string.Empty, true);
-                    tbxStatus.Text = response.ErrorCode == 0
-                        ? "Test succeeded: " + response.ErrorMessage
+                    tbxStatus.Text = response.ErrorCode == 0 || response.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin
+                        ? "Test succeeded: endpoint and login accepted"
                         : "Test failed: ErrorCode=" + response.ErrorCode + " " + response.ErrorMessage;
                 }
             }

@@ -1652,6 +1652,18 @@ namespace DalveVan.Radius
                 RadiusUtils.WriteTraceFile("The following authentication methods are available " + buffer + ".");
             }
 
+            foreach (string method in methods)
+            {
+                switch (method.ToLower())
+                {
+                    case "otp": _allowOtp = true; break;
+                    case "push": _allowPushApp = true; break;
+                    case "sms": _allowSms = _allowPushSms = true; break;
+                    case "voice": _allowCall = _allowPushVoice = true; break;
+                    case "email": _allowEmail = true; break;
+                }
+            }
+
             return true;
         }
 

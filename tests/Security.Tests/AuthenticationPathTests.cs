@@ -159,11 +159,16 @@ namespace Security.Tests
         public void AcceptCarriesCustomAttributesServiceTypeAndProxyState(string serviceType, byte expectedServiceType)
         {
             string custom = "<CustomAttributes><Attribute type=\"Filter-Id\" value=\"vpn-users\" />" + serviceType +
+                            "<VendorAttribute vendorId=\"9\" vendorType=\"1\" value=\"shell:roles=vpn\" />" +
                             "<VendorAttribute vendorId=\"9\" vendorType=\"1\" value=\"shell:priv-lvl=15\" /></CustomAttributes>";
             using (var host = Host(SyleLio + Methods + custom))
             {
-                var reply = host.Send("alice", "alice-pw1," + Alice(), r => r.SetAttribute(Proxy_State, new byte[] { 7, 8, 9 }));
+                byte[] raw = host.Exchange(RadiusHost.Request("alice", "alice-pw1," + Alice(), r => r.SetAttribute(Proxy_State, new byte[] { 7, 8, 9 })).RadiusPacket, 10000);
+                var reply = new RadiusServer().ParseServerRequest(raw, RadiusHost.Secret);
                 Expect(reply, AccessAccept);
+                int vendorAttributes = 0;
+                for (int pos = 20; pos < raw.Length; pos += raw[pos + 1]) if (raw[pos] == (byte)Vendor_Specific) vendorAttributes++;
+                Assert.Equal(2, vendorAttributes);
                 Assert.Equal("vpn-users", Text(reply, Filter_Id));
                 Assert.Equal(new byte[] { 0, 0, 0, 9, 1, 19 }.Concat(Encoding.ASCII.GetBytes("shell:priv-lvl=15")), reply.FindAttribute(Vendor_Specific).PacketData);
                 Assert.Equal(new byte[] { 0, 0, 0, expectedServiceType }, reply.FindAttribute(Service_Type).PacketData);

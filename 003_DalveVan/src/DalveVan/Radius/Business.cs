@@ -163,7 +163,7 @@ namespace DalveVan.Radius
                     if (attr.IsVendorSpecific)
                     {
                         byte[] vendorAttr = BuildVendorSpecificAttribute(attr, attrValue);
-                        rmout.SetAttribute((byte)26, vendorAttr);
+                        rmout.AttributeList.Add(new RadiusAttribute((byte)26, vendorAttr));
                         if (serverparms.RadiusTrace)
                         {
                             RadiusUtils.WriteTraceFile(string.Format(

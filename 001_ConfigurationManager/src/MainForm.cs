@@ -125,11 +125,15 @@ namespace ConfigurationManager
 
         private void buttonTest_Click(object sender, EventArgs e)
         {
-            // The binding comes from the named entry in App.config, the address from the dropdown.
+            // The binding comes from the named entry in App.config, the address from the dropdown;
+            // a root as ConfigurationReader leaves it gets the service's path back.
+            string address = Util.GetRealEndPoint(comboBoxEndPoint);
+            if (!address.EndsWith(".svc", StringComparison.OrdinalIgnoreCase))
+                address = address.TrimEnd('/') + "/AuthServerWCFService/SyleLioAuthServerWCFService.svc";
             try
             {
                 using (var client = new AuthServerEndPoint.SyleLioAuthServerWCFServiceClient(
-                    "BasicHttpBinding_ISyleLioAuthServerWCFService", Util.GetRealEndPoint(comboBoxEndPoint)))
+                    "BasicHttpBinding_ISyleLioAuthServerWCFService", address))
                 {
                     // No user and noAuth: the server checks the login, then answers "unknown user"
                     // (InvalidPartnerUserLogin), which it does only for an accepted login.

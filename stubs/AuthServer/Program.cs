@@ -1,6 +1,6 @@
 // STAND-IN: not the real MFA authentication server. A small console program that lets the project
 // run here: REST (QuariVo.AuthServerRestApi) at <root>/AuthServer/REST/OATH/OATHServer.aspx, SOAP
-// (AlteRex.AuthService contract) at <root>/AuthServer/SOAP, and GET /push/approve|deny?user=NAME to
+// (AlteRex.AuthService contract) at <root>/AuthServerWCFService/SyleLioAuthServerWCFService.svc, and GET /push/approve|deny?user=NAME to
 // answer a pending push. Listens on 127.0.0.1 only. Usage: mono AuthServer.exe <port> [datafile]
 using System;
 using System.IO;
@@ -32,11 +32,11 @@ namespace AuthServer
             listener.Prefixes.Add(root + "/AuthServer/REST/");
             listener.Prefixes.Add(root + "/push/");
             listener.Start();
-            var host = new ServiceHost(new SoapService(store), new Uri(root + "/AuthServer/SOAP"));
+            var host = new ServiceHost(new SoapService(store), new Uri(root + "/AuthServerWCFService/SyleLioAuthServerWCFService.svc"));
             // Exact host matching keeps Mono's WCF listener on 127.0.0.1 (the default binds every address).
             host.AddServiceEndpoint(typeof(ISyleLioAuthServerWCFService), new BasicHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
             host.Open();
-            Console.WriteLine("AuthServer stand-in listening: REST {0}/AuthServer/REST/OATH/OATHServer.aspx, SOAP {0}/AuthServer/SOAP, data {1}", root, file);
+            Console.WriteLine("AuthServer stand-in listening: REST {0}/AuthServer/REST/OATH/OATHServer.aspx, SOAP {0}/AuthServerWCFService/SyleLioAuthServerWCFService.svc, data {1}", root, file);
 
             while (true)
             {

@@ -68,7 +68,7 @@ namespace Security.Tests
         /// <summary>http://127.0.0.1:PORT - the REST endpoint root.</summary>
         public string Root { get; }
 
-        public string SoapAddress => Root + "/AuthServer/SOAP";
+        public string SoapAddress => Root + "/AuthServerWCFService/SyleLioAuthServerWCFService.svc";
 
         /// <summary>Everything the stand-in printed so far.</summary>
         public string[] Output { get { lock (_output) return _output.ToArray(); } }

@@ -243,7 +243,7 @@ namespace Security.Tests
         {
             using (var server = new AuthServerFixture())
             {
-                Set("comboBoxEndPoint", server.SoapAddress);
+                Set("comboBoxEndPoint", server.Root + "/");
                 Set("textBoxLoginName", AuthServerFixture.LoginName);
                 Set("textBoxLoginPw", AuthServerFixture.LoginKey);
                 Click("buttonTest");
@@ -254,7 +254,7 @@ namespace Security.Tests
                 Assert.StartsWith("Test failed: ErrorCode=9000", Find<TextBox>(_form, "tbxStatus").Text);
             }
 
-            Set("comboBoxEndPoint", "http://127.0.0.1:" + RadiusHost.FreePort() + "/AuthServer/SOAP");
+            Set("comboBoxEndPoint", "http://127.0.0.1:" + RadiusHost.FreePort() + "/AuthServerWCFService/SyleLioAuthServerWCFService.svc");
             Click("buttonTest");
             Assert.Equal("Test failed: Connection refused", Find<TextBox>(_form, "tbxStatus").Text);
         }

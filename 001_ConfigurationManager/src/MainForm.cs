@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DalveVan.Radius;
 
@@ -137,8 +138,10 @@ namespace ConfigurationManager
                 {
                     // No user and noAuth: the server checks the login, then answers "unknown user"
                     // (InvalidPartnerUserLogin), which it does only for an accepted login.
-                    var response = client.ValidateUser(textBoxLoginName.Text.Trim(), textBoxLoginPw.Text,
-                        string.Empty, string.Empty, true);
+                    // Off the UI thread: Mono's WCF client posts its reply to the caller's
+                    // synchronization context, which a blocked UI thread never runs.
+                    string loginName = textBoxLoginName.Text.Trim(), loginKey = textBoxLoginPw.Text;
+                    var response = Task.Run(() => client.ValidateUser(loginName, loginKey, string.Empty, string.Empty, true)).GetAwaiter().GetResult();
                     tbxStatus.Text = response.ErrorCode == 0 || response.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin
                         ? "Test succeeded: endpoint and login accepted"
                         : "Test failed: ErrorCode=" + response.ErrorCode + " " + response.ErrorMessage;

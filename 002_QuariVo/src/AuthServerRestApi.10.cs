@@ -257,6 +257,7 @@ namespace QuariVo
             {
                 var adSyncHeader = new DirectorySyncHeader
                 {
+                    adusers = adusers,
                     group = group,
                     last = last,
                     CreateToken = token != null

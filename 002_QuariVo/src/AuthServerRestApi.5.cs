@@ -1,6 +1,7 @@
 namespace QuariVo
 {
     using System;
+    using System.Linq;
     using Newtonsoft.Json.Linq;
     using System.Net;
     using System.Text;
@@ -37,11 +38,15 @@ namespace QuariVo
                 string responseStr;
                 if (!SendRestJson(sbRequest.ToString(), out responseStr, EndPoint))
                 {
-                    // A failed send returns null before any response is parsed.
+                    // A failed send is reported as a connection error and returns null before any
+                    // response is parsed.
+                    FormatSendRestRequestFailed(responseStr, EndPoint);
                     return null;
                 }
 
                 dynamic results = JsonConvert.DeserializeObject(responseStr);
+                // A server-reported failure keeps the server's code and message from
+                // GetReponseCode and leaves oDevice null, so null is returned.
                 if (GetReponseCode(results, "find_device"))
                 {
                     oDevice = new Device();
@@ -57,11 +62,6 @@ namespace QuariVo
                     oDevice.ActivationStatus = (short)results["activationStatus"];
                     oDevice.TokenAlias = (string)results["tokenAlias"];
                 }
-                else
-                {
-                    // A server-reported failure leaves oDevice null, so null is returned.
-                    FormatSendRestRequestFailed(responseStr, EndPoint);
-                }
             }
             catch (Exception ex)
             {
@@ -73,9 +73,14 @@ namespace QuariVo
             return oDevice;
         }
 
+        /// <summary>
+        /// The user's first device of the given type, found through FindUser, or null when the user
+        /// or such a device isn't there.
+        /// </summary>
         public Device FindDeviceByType(string username, int devType)
         {
-            return new Device();
+            User user = FindUser(username);
+            return user?.Devices.FirstOrDefault(d => d.DeviceType == devType);
         }
     }
 }

@@ -241,7 +241,7 @@ namespace QuariVo
     /// </summary>
     public bool last { get; set; }
 
-    public DirectorySyncUser adusers { get; set; }
+    public DirectorySyncUser[] adusers { get; set; }
 
     /// <summary>
     /// A new header marks the start of a directory sync unless the caller sets another type.

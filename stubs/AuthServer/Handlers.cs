@@ -444,8 +444,24 @@ namespace AuthServer
         JObject EventLogSync(JObject r) =>
             _events.Count == 0 ? Err(AuditResultCode.SyncEventLogNothingToSync, "No events to sync.") : Ok(_events.Dequeue());
 
+        // Each received directory user is added when unknown, else updated; Enabled false disables.
         JObject DirectorySync(JObject r)
         {
+            foreach (var a in r["adusers"] as JArray ?? new JArray())
+            {
+                var u = User((JObject)a, "Username");
+                if (u == null)
+                {
+                    u = new UserData { Id = _data.Users.Select(x => x.Id).DefaultIfEmpty().Max() + 1, Username = (string)a["Username"] };
+                    _data.Users.Add(u);
+                }
+                u.FirstName = (string)a["GivenName"];
+                u.LastName = (string)a["SirName"];
+                u.Email = (string)a["Email"];
+                u.Mobile = (string)a["MobileNumber"];
+                var enabled = (bool?)a["Enabled"];
+                if (enabled.HasValue) u.UserStatus = enabled.Value ? 1 : 0;
+            }
             Event(string.Format("Directory sync of group {0}{1}", (int)r["group"], (bool)r["last"] ? " finished" : ""), 1, AuditResultCode.Success);
             return Ok();
         }

@@ -164,9 +164,27 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void DirectorySyncShowsUpInTheEventLogSync()
+        public void DevicesAreFoundByTypeAndAnUnknownOneKeepsTheServerCode()
         {
-            Assert.True(_api.SyncDirectory(new DirectorySyncUser[0], 3, true, null), _api.ErrorMsg);
+            Assert.Equal("ALICE-TOTP", _api.FindDeviceByType("alice", (int)DeviceTypes.PelreZaAuthenticatorMobile)?.PrintedSerialNumber);
+            Assert.Null(_api.FindDeviceByType("alice", (int)DeviceTypes.SmartCard));
+            Assert.Null(_api.FindDeviceByTokenId("NO-SUCH-PSN", null));
+            Assert.Equal((int)AuditResultCode.DeviceNotFound, _api.ErrorCode);
+        }
+
+        [Fact]
+        public void DirectorySyncAddsAndUpdatesUsersAndShowsUpInTheEventLogSync()
+        {
+            var users = new[]
+            {
+                new DirectorySyncUser { Username = "ivy", GivenName = "Ivy", SirName = "Irwin", Email = "ivy@example.test", MobileNumber = "+15550110", Enabled = false },
+                new DirectorySyncUser { Username = "carol", GivenName = "Carol", SirName = "Cole", Email = "carol.cole@example.test", MobileNumber = "+15550111" },
+            };
+            Assert.True(_api.SyncDirectory(users, 3, true, null), _api.ErrorMsg);
+            var ivy = _api.FindUser("ivy");
+            Assert.Equal(("Ivy", "Irwin", "ivy@example.test", "+15550110", 0), (ivy.FirstName, ivy.LastName, ivy.Email, ivy.CellPhone, ivy.Status));
+            var carol = _api.FindUser("carol");
+            Assert.Equal(("Cole", "carol.cole@example.test", 1), (carol.LastName, carol.Email, carol.Status));
             var messages = new List<string>();
             while (_api.SyncEventLog(out var item)) messages.Add(item.Message);
             Assert.Equal((int)AuditResultCode.SyncEventLogNothingToSync, _api.ErrorCode);

@@ -22,6 +22,7 @@ namespace QuariVo
                 sb.Append(CreateJsonStringProperty("username", username, false));
                 sb.Append(CreateJsonStringProperty("otp1", otp1, false));
                 sb.Append(CreateJsonStringProperty("otp2", otp2, false));                
+                sb.Append(CreateJsonStringProperty("syncSize", syncSize.ToString(), false));
                 sb.Append(CreateJsonStringProperty("psn", printedSerialNumber, true));
                 sb.Append("}");
 
@@ -210,7 +211,7 @@ namespace QuariVo
             var result = false;            
             var sb = new StringBuilder();
             sessionToken = string.Empty;
-            userRole = AdminRoleEnum.Administrator;
+            userRole = AdminRoleEnum.None;
 
             try
             {
@@ -239,7 +240,7 @@ namespace QuariVo
                         }
                         catch (Exception)
                         {
-                            //not really important as default is admin role and validate call is successful.
+                            //the role stays None when the server's value can't be read.
                         }
                     }
 

@@ -168,6 +168,7 @@ public partial class AuthServerRestApi
       buildJson.Append(CreateJsonStringProperty("username", username, false));
       buildJson.Append(CreateJsonStringProperty("otp1", otp1, false));
       buildJson.Append(CreateJsonStringProperty("otp2", otp2, false));
+      buildJson.Append(CreateJsonStringProperty("syncSize", syncSize.ToString(), false));
       // Only the last property omits the trailing comma, so "psn" must stay last before the
       // closing brace.
       buildJson.Append(CreateJsonStringProperty("psn", printedSerialNumber, true));

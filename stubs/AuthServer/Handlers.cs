@@ -160,7 +160,8 @@ namespace AuthServer
         {
             var d = Device(User(r), r);
             if (d == null) return NoDevice(r);
-            for (int drift = -20; drift <= 20; drift++)
+            int window = (int?)r["syncSize"] ?? 20; // steps searched each way
+            for (int drift = -window; drift <= window; drift++)
                 if (Totp(d.Secret, Step + drift, d.OtpLength) == (string)r["otp1"] && Totp(d.Secret, Step + drift + 1, d.OtpLength) == (string)r["otp2"])
                 {
                     d.Drift = drift;

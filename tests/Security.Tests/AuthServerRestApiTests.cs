@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Threading.Tasks;
 using QuariVo;
 using Xunit;
 using static QuariVo.Constants;
@@ -35,6 +37,11 @@ namespace Security.Tests
             Assert.True(_api.UpdateUserStatus("gina", 1));
             Assert.True(_api.ValidateUser("gina", "gina-pw2", out _, out var role));
             Assert.Equal(AdminRoleEnum.UserManager, role);
+            using (var web = new WebClient())
+                web.UploadString(_server.Root + "/AuthServer/REST/OATH/OATHServer.aspx", "{\"spAccountLoginName\":\"" + AuthServerFixture.LoginName +
+                    "\",\"spAccountLoginKey\":\"" + AuthServerFixture.LoginKey + "\",\"type\":\"add_user\",\"username\":\"ida\",\"pw\":\"ida-pw1\",\"role\":\"Auditor\"}");
+            Assert.True(_api.ValidateUser("ida", "ida-pw1", out _, out role));
+            Assert.Equal(AdminRoleEnum.None, role);
             Assert.True(_api.DeleteUser("gina"));
             Assert.Null(_api.FindUser("gina"));
             Assert.Equal((int)AuditResultCode.InvalidPartnerUserLogin, _api.ErrorCode);
@@ -47,6 +54,7 @@ namespace Security.Tests
             const string hex = "3132333435363738393031323334353637383930", secret = "GEZDGNBVGY3TQOJQGEZDGNBVGY3TQOJQ";
             Assert.True(_api.AddUser("hank", "hank-pw1", "Hank", "Hill", "hank@example.test", "+15550109", "", "", 1, AdminRoleEnum.None, NotificationTransport.Sms));
             Assert.True(_api.AddOathTokenEx("hank", "HANK-1", "", hex, 8, (short)OTPTypes.Time, 1, 0, DeviceUsage.AllowOathOnly, DevicePushAuthentication.None, NotificationTransport.None), _api.ErrorMsg);
+            Assert.False(_api.ActivateOtpDevice("hank", AuthServerFixture.Totp(secret, 5), AuthServerFixture.Totp(secret, 6), 2, "HANK-1"));
             Assert.True(_api.ActivateOtpDevice("hank", AuthServerFixture.Totp(secret), AuthServerFixture.Totp(secret, 1), 2, "HANK-1"), _api.ErrorMsg);
             Assert.True(_api.SyncOtp("hank", AuthServerFixture.Totp(secret), AuthServerFixture.Totp(secret, 1), 2, "HANK-1"));
             var device = _api.FindDeviceByTokenId("HANK-1", null);
@@ -206,8 +214,10 @@ namespace Security.Tests
             var marker = "trace" + Guid.NewGuid().ToString("N");
             var api = new AuthServerRestApi(AuthServerFixture.LoginName, AuthServerFixture.LoginKey, _server.Root) { TracingOn = true };
             api.FindUser(marker);
+            Parallel.For(0, 40, i => api.WriteTraceFile(marker, "line {0}", i));
             var logs = Directory.GetFiles(Environment.CurrentDirectory, "REST_Api_Log_*.log", SearchOption.AllDirectories);
             Assert.Contains(logs, f => File.ReadAllText(f).Contains(marker));
+            Assert.Equal(40, logs.SelectMany(File.ReadAllLines).Count(l => l.Contains(marker + "|line ")));
         }
     }
 }

@@ -66,7 +66,9 @@ namespace QuariVo.Logger
                 try
                 {
                     // Append mode opens the file for each line and closes it again, so no handle
-                    // stays open between calls.
+                    // stays open between calls. One line at a time, across threads, shares the
+                    // path cache and the file.
+                    lock (DateLogfilePathnameDict)
                     using (var writer = new StreamWriter(LogfilePathname(logPath, filenamePrefix, PathConfig), true))
                     {
                         // message is used as a format string. A literal "{" or "}" in it throws,
@@ -169,9 +171,6 @@ namespace QuariVo.Logger
                     logPathFilenamePrefixDict = new Dictionary<string, string>();
                     DateLogfilePathnameDict.Add(dateStamp, logPathFilenamePrefixDict);
                 }
-                // Add throws if the key already exists, for example when two threads race on the
-                // same cache miss. The exception reaches the caller's catch, and that line is
-                // lost.
                 logPathFilenamePrefixDict.Add(dictKey, logfilePathname);
             }
             return logfilePathname;

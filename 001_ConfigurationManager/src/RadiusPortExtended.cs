@@ -78,9 +78,9 @@ namespace ConfigurationManager
         {
             if (!string.IsNullOrEmpty(ip.Text))
             {
+                var ping = new Ping();
                 try
                 {
-                    var ping = new Ping();
                     // Send blocks the UI thread until a reply arrives or the default timeout runs
                     // out. A host name is accepted as well as an address, and a name that cannot
                     // be resolved throws into the catch below.
@@ -97,7 +97,7 @@ namespace ConfigurationManager
                         switch (reply.Status)
                         {
                             case IPStatus.Success:
-                                tbxStatus.Text = $@"Reply From {reply.Address} : time={reply.RoundtripTime} TTL={reply.Options.Ttl} BufferLength={reply.Buffer.Length}";
+                                tbxStatus.Text = $@"Reply From {reply.Address} : time={reply.RoundtripTime} TTL={reply.Options?.Ttl} BufferLength={reply.Buffer.Length}";
                                 ip.ForeColor = Color.Green;
                                 break;
                             case IPStatus.TimedOut:
@@ -117,6 +117,7 @@ namespace ConfigurationManager
                 {
                     tbxStatus.Text = $@"Ping failed. {error.Message}";
                     ip.ForeColor = Color.Red;
+                    ping.Dispose();
                 }
             }
         }

@@ -110,7 +110,9 @@ namespace TalriTo
         {
             RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(), "Radius Service-Starting Service", EventLogEntryType.Information);
             // The server runs on its own thread so that OnStart can return to the service control
-            // manager right away.
+            // manager right away. Its server is made here, so an OnStop that comes before the
+            // thread runs stops the very server the thread starts.
+            _udp = new ServerRequestManagerUdp();
             _udpThread = new Thread(StartServerThread);
             _udpThread.Start();
             RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(), "Radius Service-Service Started", EventLogEntryType.Information);
@@ -119,7 +121,6 @@ namespace TalriTo
 
         private void StartServerThread()
         {
-            _udp = new ServerRequestManagerUdp();
             RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(), "Radius Service-Starting Server Thread", EventLogEntryType.Information);
             
             // The thread waits here until ServerStart returns. Its result becomes the service's

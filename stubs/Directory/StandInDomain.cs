@@ -28,7 +28,7 @@ namespace System.DirectoryServices
             }
         }
 
-        private static bool IsLocal(string domain)
+        internal static bool IsLocal(string domain)
         {
             return string.IsNullOrEmpty(domain) || domain == "." ||
                    string.Equals(domain, Environment.MachineName, StringComparison.OrdinalIgnoreCase);

@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Text;
 using DalveVan.Radius;
+using QuariVo;
 using Xunit;
 using static DalveVan.Radius.RadiusMessage.RequestResponseType;
+using static QuariVo.Constants;
 
 namespace Security.Tests
 {
@@ -18,7 +20,7 @@ namespace Security.Tests
         static DirectoryModeTests()
         {
             string file = Path.Combine(Path.GetTempPath(), "domain-" + Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(file, "# stand-in domain of the tests\nCORP\\alice:alice-domain-pw:VPN-MFA\nCORP\\frank:frank-domain-pw:VPN-SFA\n");
+            File.WriteAllText(file, "# stand-in domain of the tests\nCORP\\alice:alice-domain-pw:VPN-MFA\nCORP\\frank:frank-domain-pw:VPN-SFA\nbob:bob-local-pw:VPN-SFA\n");
             Environment.SetEnvironmentVariable("STANDIN_DOMAIN_FILE", file);
         }
 
@@ -57,6 +59,14 @@ namespace Security.Tests
             Assert.Equal(answer, reply.RequestResponseCode);
         }
 
+        [Fact]
+        public void AdModeChecksTheGroupsOfALocalAccountOnThisMachine()
+        {
+            var reply = Send("<ADEnable>LOCAL</ADEnable><UseSecurityGroups>TRUE</UseSecurityGroups><MfaSecurityGroup>VPN-MFA</MfaSecurityGroup>" +
+                             "<SfaSecurityGroup>VPN-SFA</SfaSecurityGroup>", "bob", "bob-local-pw");
+            Assert.Equal(AccessAccept, reply.RequestResponseCode);
+        }
+
         [Theory]
         [InlineData("alice@corp", "", AccessChallenge)]
         [InlineData("alice", "CORP", AccessChallenge)]
@@ -78,6 +88,16 @@ namespace Security.Tests
             Assert.Equal(answer, reply.RequestResponseCode);
             if (message != null)
                 Assert.Equal(RadiusUtils.getSystemMessage(message), ReplyMessage(reply));
+        }
+
+        [Fact]
+        public void AdLdapModeBindsAsTheUserOfAUpn()
+        {
+            new AuthServerRestApi(AuthServerFixture.LoginName, AuthServerFixture.LoginKey, _auth.Root)
+                .AddUser("alice@corp", "alice-pw1", "Alice", "Archer", "", "", "", "", 1, AdminRoleEnum.None, NotificationTransport.None);
+            var reply = Send("<ADEnable>LDAP</ADEnable><ADDomain>CORP</ADDomain><UseUpn>TRUE</UseUpn><AllowSingleFactor>TRUE</AllowSingleFactor>",
+                             "alice@corp", "alice-domain-pw");
+            Assert.Equal(AccessAccept, reply.RequestResponseCode);
         }
 
         private static string ReplyMessage(RadiusMessage reply)

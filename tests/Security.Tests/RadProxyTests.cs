@@ -39,13 +39,14 @@ namespace Security.Tests
         }
 
         [Theory]
-        [InlineData("", "RADAPI_REPLY_INVALID_RADIUS_PROXY")]
-        [InlineData("127.0.0.1", "RADAPI_REPLY_INVALID_PASSWORD")]
-        public void RejectsWithoutAProxyOrOnUpstreamRejection(string proxyIp, string message)
+        [InlineData("", "alice", "wrong-password", "RADAPI_REPLY_INVALID_RADIUS_PROXY")]
+        [InlineData("127.0.0.1", "alice", "wrong-password", "RADAPI_REPLY_INVALID_PASSWORD")]
+        [InlineData("127.0.0.1", "frank", "frank-domain-pw", "RADAPI_REPLY_INVALID_PASSWORD")]
+        public void RejectsWithoutAProxyOrOnUpstreamRejectionOrChallenge(string proxyIp, string user, string password, string message)
         {
             using (var host = Host(proxyIp, _upstream.Port))
             {
-                var reply = host.Send("alice", "wrong-password");
+                var reply = host.Send(user, password);
                 Assert.Equal(RadiusMessage.RequestResponseType.AccessReject, reply.RequestResponseCode);
                 Assert.Equal(RadiusUtils.getSystemMessage(message), ReplyMessage(reply));
             }

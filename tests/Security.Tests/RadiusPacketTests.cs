@@ -1,9 +1,12 @@
+using System;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using AlteRex.FailedRequests;
 using AlteRex.SessionManagement;
 using DalveVan.Radius;
 using Xunit;
+using static QuariVo.Constants;
 
 namespace Security.Tests
 {
@@ -41,6 +44,36 @@ namespace Security.Tests
                     chain = clear.Skip(i).Take(16).ToArray();
                 }
             return clear;
+        }
+
+        [Fact]
+        public void ReplyIsSignedWithTheSecretGivenToCreateByteStream()
+        {
+            var request = RadiusHost.Request("alice", "123456");
+            var reply = new RadiusMessage(RadiusMessage.RadiusServerMessageType.MessageFromServer) { RequestResponseCode = RadiusMessage.RequestResponseType.AccessReject };
+
+            Assert.Equal(20, reply.CreateByteStream(request.Ra, 1, RadiusHost.Secret));
+            byte[] signed = reply.RadiusPacket.Take(4).Concat(request.Ra).Concat(Encoding.ASCII.GetBytes(RadiusHost.Secret)).ToArray();
+            using (var md5 = MD5.Create())
+                Assert.Equal(md5.ComputeHash(signed), reply.RadiusPacket.Skip(4).ToArray());
+        }
+
+        [Fact]
+        public void FailedRequestLogKeepsItsCapAndTakesNewKeysThroughTheIndexer()
+        {
+            var withoutParams = new ServerRequestAnalysis(new ServerRequestAnalysisPolicy[0]);
+            Assert.Equal(ServerRequestAnalysis.RequestScoring.Accept,
+                withoutParams.CheckAuthenticationRequestPolicy("u1", ServerRequestAnalysis.RequestType.FindUser, AuditResultCode.InvalidPartnerUserLogin, true));
+
+            var dictionary = new ServerUserRequestDictionary();
+            var analysis = new ServerRequestAnalysis(dictionary, new RadiusServerParams { PolicyFindUserExclusionDictionarySize = 2 }, new ServerRequestAnalysisPolicy[0], new object());
+            foreach (var user in new[] { "u1", "u2", "u3" })
+                analysis.LogUserAuthenticationRequest(user, ServerRequestAnalysis.RequestType.FindUser, AuditResultCode.InvalidPartnerUserLogin, false);
+            Assert.Equal(2, dictionary.Count);
+
+            dictionary["u3_FindUser"] = new ServerUserRequestLog(AuditResultCode.InvalidPartnerUserLogin, DateTime.Now);
+            Assert.Equal(ServerRequestAnalysis.RequestScoring.Reject,
+                analysis.CheckAuthenticationRequestPolicy("u3", ServerRequestAnalysis.RequestType.FindUser, AuditResultCode.InvalidPartnerUserLogin, false));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using DalveVan.Radius;
 using Xunit;
@@ -15,10 +16,12 @@ namespace Security.Tests
         [Fact]
         public void AnswersAWhitelistedClientAndStopsOnRequest()
         {
-            var host = new RadiusHost();
+            ServicePointManager.DefaultConnectionLimit = 2; // the framework's default
+            var host = new RadiusHost("<OutboundHttpConnections>25</OutboundHttpConnections>");
             var reply = host.Send("alice", "123456");
 
             Assert.Contains(reply.RequestResponseCode, Answers);
+            Assert.Equal(25, ServicePointManager.DefaultConnectionLimit);
             host.Dispose();
             for (int i = 0; i < 80 && host.ExitCode == null; i++) Thread.Sleep(100);
             Assert.Equal(0, host.ExitCode);

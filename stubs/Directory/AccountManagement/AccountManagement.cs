@@ -6,20 +6,29 @@ namespace System.DirectoryServices.AccountManagement
 {
     public enum ContextType
     {
+        Machine = 0,
         Domain = 1
     }
 
-    public class PrincipalContext
+    public class PrincipalContext : IDisposable
     {
         internal readonly string Name;
 
+        /// <summary>The machine's own accounts (the domain file's local users).</summary>
+        public PrincipalContext(ContextType contextType) : this(contextType, null) { }
+
         public PrincipalContext(ContextType contextType, string name)
         {
+            // As on a host that is no domain controller: no domain is found under the machine's name.
+            if (contextType == ContextType.Domain && StandInDomain.IsLocal(name))
+                throw new InvalidOperationException("The server could not be contacted.");
             Name = name;
         }
+
+        public void Dispose() { }
     }
 
-    public class GroupPrincipal
+    public class GroupPrincipal : IDisposable
     {
         internal string Name;
 
@@ -29,9 +38,11 @@ namespace System.DirectoryServices.AccountManagement
                 .Any(u => u.Groups.Contains(identityValue, StringComparer.OrdinalIgnoreCase));
             return exists ? new GroupPrincipal { Name = identityValue } : null;
         }
+
+        public void Dispose() { }
     }
 
-    public class UserPrincipal
+    public class UserPrincipal : IDisposable
     {
         private string[] _groups;
 
@@ -45,5 +56,7 @@ namespace System.DirectoryServices.AccountManagement
         {
             return _groups.Contains(group.Name, StringComparer.OrdinalIgnoreCase);
         }
+
+        public void Dispose() { }
     }
 }

@@ -63,7 +63,8 @@ namespace AlteRex.FailedRequests
         }
 
         /// <summary>
-        /// true once PolicyFindUserExclusionDictionarySize has been reached at construction.
+        /// true once PolicyFindUserExclusionDictionarySize has been reached; checked again before
+        /// every new entry.
         /// </summary>
         private Boolean _IsMaxExclusionTimesReached = false;
 
@@ -91,8 +92,6 @@ namespace AlteRex.FailedRequests
             _policies = policies;
             _userExclusionDictionary = dictionary;
             _serverParams = serverParams;
-            // Checked once here and never updated. Entries added later do not set it, so the count
-            // can grow past PolicyFindUserExclusionDictionarySize while this instance lives.
             _IsMaxExclusionTimesReached = dictionary.Count >= _serverParams.PolicyFindUserExclusionDictionarySize;
         }
 
@@ -104,8 +103,6 @@ namespace AlteRex.FailedRequests
         /// <param name="dictionary">User exclusion dictionary</param>
         public void SetUserExclusionDictionary(ServerUserRequestDictionary dictionary)
         {
-            // Replacing the dictionary does not recompute _IsMaxExclusionTimesReached; the flag
-            // still reflects the dictionary passed at construction.
             _userExclusionDictionary = dictionary;
         }
 
@@ -138,8 +135,8 @@ namespace AlteRex.FailedRequests
             if( trace )
             {
                 // EnforceLocalPolicies only changes the trace text; the lookup and policy below
-                // run whether or not it is set.
-                DalveVan.Radius.RadiusUtils.WriteTraceFile( _serverParams.EnforceLocalPolicies ? 
+                // run whether or not it is set. Without server parameters none are enforced.
+                DalveVan.Radius.RadiusUtils.WriteTraceFile( _serverParams?.EnforceLocalPolicies == true ? 
                        string.Format( "CheckAuthenticationRequestPolicy() Processing {0} RequestType: {1} ResultCode: {2} ",
                             username,
                             requestType,
@@ -199,7 +196,7 @@ namespace AlteRex.FailedRequests
         {
             if( trace )
             {
-                RadiusUtils.WriteTraceFile( _serverParams.EnforceLocalPolicies ?
+                RadiusUtils.WriteTraceFile( _serverParams?.EnforceLocalPolicies == true ?
                                             string.Format( "LogUserAuthenticationRequest() Processing {0} RequestType: {1} ResultCode: {2} RequestDictionarySize: {3} ", username, requestType, code, _userExclusionDictionary.Count ) :
                                             "LogUserAuthenticationRequest() Policies not being enforced" );
             }
@@ -234,11 +231,11 @@ namespace AlteRex.FailedRequests
                 }
             }
 
-            // Once the cap was met at construction, no new key is ever added, and true is still
-            // returned.
+            // Once the cap is met, no new key is added, and true is still returned.
+            _IsMaxExclusionTimesReached = _serverParams != null && _userExclusionDictionary.Count >= _serverParams.PolicyFindUserExclusionDictionarySize;
             if( _IsMaxExclusionTimesReached )
             {
-                RadiusUtils.WriteTraceFile( string.Format( "LogUserAuthenticationRequest() PolicyFindUserExclusionDictionarySize of {0} has been reached. No new usernames will be added to UserExclusionDictionary.", _serverParams ) );
+                RadiusUtils.WriteTraceFile( string.Format( "LogUserAuthenticationRequest() PolicyFindUserExclusionDictionarySize of {0} has been reached. No new usernames will be added to UserExclusionDictionary.", _serverParams.PolicyFindUserExclusionDictionarySize ) );
                 return true;        // Exceeding max exclusion times mean new entries are no longer accepted
             }
 

@@ -82,8 +82,7 @@ namespace AlteRex.FailedRequests
         }
 
         /// <summary>
-        /// A new key set through the indexer arrives with a null oldValue, and GetType on it
-        /// throws. New keys must be added with Add.
+        /// A new key set through the indexer arrives with a null oldValue.
         /// </summary>
         protected override void OnSet(Object key, Object oldValue, Object newValue)
         {
@@ -91,7 +90,7 @@ namespace AlteRex.FailedRequests
             {
                 throw new ArgumentException("key must be of type String.", "key");
             }
-            else if ( oldValue.GetType() != System.Type.GetType("AlteRex.FailedRequests.ServerUserRequestLog"))
+            else if ( oldValue != null && oldValue.GetType() != System.Type.GetType("AlteRex.FailedRequests.ServerUserRequestLog"))
             {
                 throw new ArgumentException("value must be of type ServerUserRequestLog.", "key");
             }

@@ -153,13 +153,14 @@ namespace DalveVan.Radius
                         continue;
                     }
 
+                    byte[] attrValue = ConvertAttributeValue(attr);
+
                     // Check if this attribute would override Service-Type
                     if (!attr.IsVendorSpecific && attr.Type == 6) // Service-Type
                     {
                         serviceTypeSetByCustom = true;
                     }
 
-                    byte[] attrValue = ConvertAttributeValue(attr);
                     if (attr.IsVendorSpecific)
                     {
                         byte[] vendorAttr = BuildVendorSpecificAttribute(attr, attrValue);
@@ -414,7 +415,8 @@ namespace DalveVan.Radius
             string userOnly = "";
 
 
-            if ((!serverparms.RadiusUseUpn) || (serverparms.DirAuthType == RadiusServerParams.DirectoryAuthenticationType.Ad))
+            if ((!serverparms.RadiusUseUpn) || (serverparms.DirAuthType == RadiusServerParams.DirectoryAuthenticationType.Ad) ||
+                (serverparms.DirAuthType == RadiusServerParams.DirectoryAuthenticationType.AdLdap))
             {
                 //Client desires username to be split and/or to use AD/LDAP. 
                 //Warn if this looks like a multi-domain/forest config with possible username conflicts. username=user1 does not mean the same thing as username=domain1\user1.
@@ -1893,8 +1895,7 @@ namespace DalveVan.Radius
 					return false;
 				}
 
-                if (rmOut.RequestResponseCode == RadiusMessage.RequestResponseType.AccessAccept ||
-                    rmOut.RequestResponseCode == RadiusMessage.RequestResponseType.AccessChallenge)
+                if (rmOut.RequestResponseCode == RadiusMessage.RequestResponseType.AccessAccept)
 				{
 					return true;
 				}

@@ -180,17 +180,24 @@ namespace DalveVan.Radius
 
         private static bool IsUserMemberOfGroup(string username, string groupName, string domain)
         {
-            var context = new PrincipalContext(ContextType.Domain, domain);
+            // A local account ("." or this machine's name) is looked up in the machine's own
+            // account database; a domain context cannot be built against a machine name.
+            bool local = domain == "." || string.Equals(domain, Environment.MachineName, StringComparison.OrdinalIgnoreCase);
+            using (var context = local ? new PrincipalContext(ContextType.Machine) : new PrincipalContext(ContextType.Domain, domain))
             // A user or group that cannot be found counts as not a member instead of an error.
-            var user = UserPrincipal.FindByIdentity(context, username);
-            if (user == null)
-                return false;
+            using (var user = UserPrincipal.FindByIdentity(context, username))
+            {
+                if (user == null)
+                    return false;
 
-            var group = GroupPrincipal.FindByIdentity(context, groupName);
-            if (group == null)
-                return false;
+                using (var group = GroupPrincipal.FindByIdentity(context, groupName))
+                {
+                    if (group == null)
+                        return false;
 
-            return user.IsMemberOf(group);
+                    return user.IsMemberOf(group);
+                }
+            }
         }
    }
 }

@@ -134,6 +134,7 @@ namespace DalveVan.Radius
             Packet = null;
             Array.Copy(value, 0, pak, 2, value.Length);
 
+            Attribute = value;
             Packet = pak;
         }
     }

@@ -187,6 +187,8 @@ namespace DalveVan.Radius
         /// <returns></returns>
         public int CreateByteStream(byte[] originalRa, int identifier, string secret = null, bool trace = false)
         {
+            // A given secret signs this message; without one the message keeps its SharedSecret.
+            SharedSecret = secret ?? SharedSecret;
             if (_messageType == RadiusServerMessageType.MessageFromClient)
             {
                 if (string.IsNullOrEmpty(SharedSecret))
@@ -283,6 +285,7 @@ namespace DalveVan.Radius
 
                 currentPosition += _pRa.Length;
 
+                _pMessageAuthenticatorValueOffset = -1;
                 foreach (RadiusAttribute ra in _pAttributeList)
                 {
                     // Records the attribute's start, not its value. Update_Attribute_Packet_Data

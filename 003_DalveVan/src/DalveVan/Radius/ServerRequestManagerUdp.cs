@@ -114,7 +114,7 @@ namespace DalveVan.Radius
                 RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(), "Radius Service-Setting OutboundHttpConnections", EventLogEntryType.Information, 2, 1);
                 if (_serverparms.OutboundHttpConnections == 0)
                     _serverparms.OutboundHttpConnections = ServicePointManager.DefaultConnectionLimit;
-                if (ServicePointManager.DefaultConnectionLimit < 10)
+                if (_serverparms.OutboundHttpConnections < 10)
                 {
                     _serverparms.OutboundHttpConnections = 10;
                     RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(),
@@ -396,6 +396,7 @@ namespace DalveVan.Radius
                     // ServerStart loop then takes its shutdown branch and returns instead of
                     // retrying the bind.
                     _shutdown = true;
+                    sock.Close();
 
                     return;
                 }
@@ -522,7 +523,9 @@ namespace DalveVan.Radius
         private ClientInfo GetClientInfo(EndPoint clientEndPoint)
         {
             string[] clientInfoArray = clientEndPoint.ToString().Split(':');
-            return _clientCollection.TryGetValue(clientInfoArray[0], out ClientInfo clientInfo) ? clientInfo : null;
+            // A reload clears and refills the whitelist under the same lock.
+            lock (_configReloadLock)
+                return _clientCollection.TryGetValue(clientInfoArray[0], out ClientInfo clientInfo) ? clientInfo : null;
         }
 
         // --------------------------------------Xml Stuff ------------------------------------------------------------------------------

@@ -277,7 +277,7 @@ namespace DalveVan.Radius
                     name = "Service-Type";
                     break;
                 case 7:
-                    name = "Framed-IP-Address";
+                    name = "Framed-Protocol";
                     break;
                 case 8:
                     name = "Framed-IP-Address";

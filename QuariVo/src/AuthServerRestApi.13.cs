@@ -1,6 +1,0 @@
-namespace QuariVo
-{
-    public partial class AuthServerRestApi
-    {
-    }
-}

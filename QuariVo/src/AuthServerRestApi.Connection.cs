@@ -13,7 +13,7 @@ namespace QuariVo
         {
             _errorMsg = "Error connecting to endpoint:" + endpoint + ". Are you sure you specified the correct endpoint and it can be reached. Error:" + message;
             // Every connection failure reports this same fixed code.
-            ErrorCode = 9998;
+            ErrorCode = Constants.ServerConnectivityFailure;
         }
 
         private static string GetServerRestEndpoint(string endpointRoot)

@@ -31,8 +31,7 @@ namespace QuariVo
                 if (this.SendRestJson(builder.ToString(), out string str, this.EndPoint))
                 {
                     dynamic apiresponse = JsonConvert.DeserializeObject<object>(str);
-                    var replyCode = this.GetReponseCode(apiresponse, username);
-                    if (!replyCode)
+                    if (!this.GetReponseCode(apiresponse, username))
                     {
                         return null;
                     }

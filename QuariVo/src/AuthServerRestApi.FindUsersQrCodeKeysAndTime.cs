@@ -208,29 +208,29 @@ namespace QuariVo {
                     }
 
                     //  Get the array of data in the SignRequest element...
-                    JArray datObj = respObj["SignRequest"];
+                    JArray dataObj = respObj["SignRequest"];
 
                     //  If no data, return empty list
-                    if (datObj == null || datObj.Count < 1)
+                    if (dataObj == null || dataObj.Count < 1)
                     {
                         return keys;
                     }
 
                     //  Load key info to be returned...
-                    keys = new U2FKeys[datObj.Count];
+                    keys = new U2FKeys[dataObj.Count];
                     for (var i = 0; i < keys.Length; i++)
                     {
                         keys[i] = new U2FKeys();
 
-                        keys[i].KeyHandle = (string)datObj[i]["keyHandle"];
-                        keys[i].AppId = (string)datObj[i]["appId"];
-                        keys[i].SecurityKeyName = (string)datObj[i]["securityKeyName"];
-                        keys[i].Version = (string)datObj[i]["version"];
-                        keys[i].Id = (int)datObj[i]["id"];
+                        keys[i].KeyHandle = (string)dataObj[i]["keyHandle"];
+                        keys[i].AppId = (string)dataObj[i]["appId"];
+                        keys[i].SecurityKeyName = (string)dataObj[i]["securityKeyName"];
+                        keys[i].Version = (string)dataObj[i]["version"];
+                        keys[i].Id = (int)dataObj[i]["id"];
                         // The lastUpdateDate field must convert to DateTime, or the whole call
                         // ends in the catch below.
-                        keys[i].LastUpdateDate = (DateTime)datObj[i]["lastUpdateDate"];
-                        keys[i].State = (int)datObj[i]["state"];
+                        keys[i].LastUpdateDate = (DateTime)dataObj[i]["lastUpdateDate"];
+                        keys[i].State = (int)dataObj[i]["state"];
                     }
                 }
                 else

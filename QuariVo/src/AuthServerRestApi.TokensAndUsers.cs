@@ -185,7 +185,7 @@ namespace QuariVo {
                 // The alias is sent only when tokenName is non-null and non-empty. Otherwise the
                 // property is left out of the request entirely rather than sent blank.
                 if ( !string.IsNullOrEmpty( tokenName ) ) {
-                    sb.Append( CreateJsonStringProperty( "softTokenAlias", tokenName, false ) ); ;
+                    sb.Append( CreateJsonStringProperty( "softTokenAlias", tokenName, false ) );
                 }
                 // notificationMethod stays last and is the one passed true, so the optional alias
                 // above can be left out without changing which property ends the object.

@@ -43,11 +43,11 @@ namespace QuariVo
                     FormatSendRestRequestFailed(resp, EndPoint);
                 }
             }
-            catch (Exception exec)
+            catch (Exception ex)
             {
                 // Any exception here becomes a generic API error with its message. The caller sees
                 // false, the same result as a rejected request.
-                _errorMsg = exec.Message;
+                _errorMsg = ex.Message;
                 ErrorCode = AuthServerApiRestError;
                 return false;
             }
@@ -82,9 +82,9 @@ namespace QuariVo
                     FormatSendRestRequestFailed(resp, EndPoint);
                 }
             }
-            catch (Exception exec)
+            catch (Exception ex)
             {
-                _errorMsg = exec.Message;
+                _errorMsg = ex.Message;
                 ErrorCode = AuthServerApiRestError;
                 return false;
             }
@@ -162,8 +162,7 @@ namespace QuariVo
                 if (SendRestJson(json.ToString(), out resp, EndPoint))
                 {
                     dynamic provisionPushDeviceResult = Newtonsoft.Json.JsonConvert.DeserializeObject(resp);
-                    dynamic success = GetReponseCode(provisionPushDeviceResult, username);
-                    if (success)
+                    if (GetReponseCode(provisionPushDeviceResult, username))
                     {
                         // provisionToken is read only after a successful response code. Otherwise
                         // the empty string stays.
@@ -175,9 +174,9 @@ namespace QuariVo
                     FormatSendRestRequestFailed(resp, EndPoint);
                 }
             }
-            catch (Exception exec)
+            catch (Exception ex)
             {
-                _errorMsg = exec.Message;
+                _errorMsg = ex.Message;
                 ErrorCode = AuthServerApiRestError;
                 return null;
             }
@@ -211,9 +210,9 @@ namespace QuariVo
                     FormatSendRestRequestFailed(resp, EndPoint);
                 }
             }
-            catch (Exception exec)
+            catch (Exception ex)
             {
-                _errorMsg = exec.Message;
+                _errorMsg = ex.Message;
                 ErrorCode = AuthServerApiRestError;
                 return false;
             }
@@ -259,9 +258,9 @@ namespace QuariVo
                     FormatSendRestRequestFailed(resp, EndPoint);
                 }
             }
-            catch (Exception exec)
+            catch (Exception ex)
             {
-                _errorMsg = exec.Message;
+                _errorMsg = ex.Message;
                 ErrorCode = AuthServerApiRestError;
                 return false;
             }

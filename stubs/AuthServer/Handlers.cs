@@ -101,7 +101,7 @@ namespace AuthServer
             {
                 Id = NextDeviceId(), Psn = (string)r["psn"] ?? "PSN" + RandomDigits(8), TokenID = NewToken(),
                 DeviceType = (short)r["deviceType"], OtpType = (int)r["OtpType"], TokenAlias = (string)r["softTokenAlias"],
-                DeviceStatus = (short)(status == null || status == "enabled" ? 0 : status == "disabled" ? 1 : int.Parse(status)),
+                DeviceStatus = (short)(status == null || status == "enabled" ? (int)DeviceEnabledStatus.Enabled : status == "disabled" ? (int)DeviceEnabledStatus.Disabled : int.Parse(status)),
                 Usage = (int?)r["mobileUsage"] ?? (int)DeviceUsage.AllowOathOnly, Drift = ((int?)r["timeDrift"] ?? 0) / 30
             };
             if ((string)r["type"] == "add_oath_device")
@@ -307,7 +307,7 @@ namespace AuthServer
             return Result(AuditResultCode.Success, "send_oath_otp", u);
         }
 
-        static bool PushCapable(DeviceData d) => d.DeviceStatus == 0 && d.Usage != (int)DeviceUsage.AllowOathOnly;
+        static bool PushCapable(DeviceData d) => d.DeviceStatus == (short)DeviceEnabledStatus.Enabled && d.Usage != (int)DeviceUsage.AllowOathOnly;
 
         JObject SendPush(JObject r)
         {
@@ -368,7 +368,7 @@ namespace AuthServer
             var u = User(r);
             if (u == null) return NoUser((string)r["username"]);
             var methods = new JArray();
-            if (u.Devices.Any(d => d.DeviceStatus == 0 && d.Secret != null && d.Usage != (int)DeviceUsage.AllowPushOnly)) methods.Add("otp");
+            if (u.Devices.Any(d => d.DeviceStatus == (short)DeviceEnabledStatus.Enabled && d.Secret != null && d.Usage != (int)DeviceUsage.AllowPushOnly)) methods.Add("otp");
             if (u.Devices.Any(PushCapable)) methods.Add("push");
             if (!string.IsNullOrEmpty(u.Mobile)) { methods.Add("sms"); methods.Add("voice"); }
             if (!string.IsNullOrEmpty(u.Email)) methods.Add("email");
@@ -463,7 +463,7 @@ namespace AuthServer
                 var enabled = (bool?)a["Enabled"];
                 if (enabled.HasValue) u.UserStatus = enabled.Value ? 1 : 0;
             }
-            Event(string.Format("Directory sync of group {0}{1}", (int)r["group"], (bool)r["last"] ? " finished" : ""), 1, AuditResultCode.Success);
+            Event(string.Format("Directory sync of group {0}{1}", (int)r["group"], (bool)r["last"] ? " finished" : ""), (int)AuditSeverity.Information, AuditResultCode.Success);
             return Ok();
         }
     }

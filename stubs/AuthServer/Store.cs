@@ -98,7 +98,7 @@ namespace AuthServer
                 ["add_user"] = AddUser, ["add_u2f_user"] = AddUser, ["delete_user"] = DeleteUser,
                 ["change_user_password"] = ChangePassword, ["find_user"] = FindUser, ["find_users"] = FindUsers,
                 ["add_oath_device"] = AddDevice, ["add_u2f_device"] = AddDevice, ["delete_device"] = DeleteDevice,
-                ["enable_device"] = r => SetDeviceStatus(r, 0), ["disable_device"] = r => SetDeviceStatus(r, 1),
+                ["enable_device"] = r => SetDeviceStatus(r, (short)DeviceEnabledStatus.Enabled), ["disable_device"] = r => SetDeviceStatus(r, (short)DeviceEnabledStatus.Disabled),
                 ["find_device"] = FindDevice, ["update_fido_device_name"] = RenameDevice,
                 ["active_oath_device"] = r => SyncDevice(r, true), ["sync_oath_device"] = r => SyncDevice(r, false),
                 ["get_oath_device_qrcode"] = QrCode, ["send_device_activation"] = SendActivation,
@@ -215,7 +215,7 @@ namespace AuthServer
             }
             var devices = u.Devices.Where(d => d.Secret != null && (string.IsNullOrEmpty(psn) || d.Psn == psn)).ToList();
             if (devices.Count == 0) return string.IsNullOrEmpty(psn) ? AuditResultCode.NoDevicesDefined : AuditResultCode.DeviceNotFound;
-            devices = devices.Where(d => d.DeviceStatus == 0).ToList();
+            devices = devices.Where(d => d.DeviceStatus == (short)DeviceEnabledStatus.Enabled).ToList();
             if (devices.Count == 0) return AuditResultCode.DeviceDiabled;
             foreach (var d in devices)
                 for (int w = -1; w <= 1; w++)
@@ -225,7 +225,7 @@ namespace AuthServer
 
         JObject Result(AuditResultCode code, string what, UserData u)
         {
-            Event(string.Format("{0} for {1}: {2}", what, u.Username, code), code == AuditResultCode.Success ? 0 : 2, code);
+            Event(string.Format("{0} for {1}: {2}", what, u.Username, code), code == AuditResultCode.Success ? (int)AuditSeverity.Success : (int)AuditSeverity.Warning, code);
             return code == AuditResultCode.Success ? Ok() : Err(code, what + " failed: " + code);
         }
 
@@ -242,13 +242,13 @@ namespace AuthServer
         {
             lock (this)
             {
-                var p = _pushes.Where(kv => kv.Value.State == 0 && kv.Value.Until > DateTime.UtcNow
+                var id = _pushes.Where(kv => kv.Value.State == 0 && kv.Value.Until > DateTime.UtcNow
                         && string.Equals(kv.Value.User, user, StringComparison.OrdinalIgnoreCase))
                     .OrderByDescending(kv => kv.Value.Until).Select(kv => kv.Key).FirstOrDefault();
-                if (p == null) return null;
-                _pushes[p].State = approve ? 1 : 2;
-                Console.WriteLine("Push {0} for {1} {2}", p, user, approve ? "approved" : "denied");
-                return p;
+                if (id == null) return null;
+                _pushes[id].State = approve ? 1 : 2;
+                Console.WriteLine("Push {0} for {1} {2}", id, user, approve ? "approved" : "denied");
+                return id;
             }
         }
     }

@@ -53,7 +53,7 @@ namespace Security.Tests
             // RFC 6238's test key "12345678901234567890", as hex and as base32.
             const string hex = "3132333435363738393031323334353637383930", secret = "GEZDGNBVGY3TQOJQGEZDGNBVGY3TQOJQ";
             Assert.True(_api.AddUser("hank", "hank-pw1", "Hank", "Hill", "hank@example.test", "+15550109", "", "", 1, AdminRoleEnum.None, NotificationTransport.Sms));
-            Assert.True(_api.AddOathTokenEx("hank", "HANK-1", "", hex, 8, (short)OTPTypes.Time, 1, 0, DeviceUsage.AllowOathOnly, DevicePushAuthentication.None, NotificationTransport.None), _api.ErrorMsg);
+            Assert.True(_api.AddOathTokenEx("hank", "HANK-1", "", hex, (short)DeviceTypes.GoogleAuthenticator, (short)OTPTypes.Time, 1, 0, DeviceUsage.AllowOathOnly, DevicePushAuthentication.None, NotificationTransport.None), _api.ErrorMsg);
             Assert.False(_api.ActivateOtpDevice("hank", AuthServerFixture.Totp(secret, 5), AuthServerFixture.Totp(secret, 6), 2, "HANK-1"));
             Assert.True(_api.ActivateOtpDevice("hank", AuthServerFixture.Totp(secret), AuthServerFixture.Totp(secret, 1), 2, "HANK-1"), _api.ErrorMsg);
             Assert.True(_api.SyncOtp("hank", AuthServerFixture.Totp(secret), AuthServerFixture.Totp(secret, 1), 2, "HANK-1"));

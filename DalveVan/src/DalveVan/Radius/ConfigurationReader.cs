@@ -43,15 +43,15 @@ namespace DalveVan.Radius
 
             // This is the path returned whenever no local file exists, whether or not migration
             // ran or succeeded.
-            string legacyPath = Path.Combine(
+            string programDataPath = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                 "PelreZa", "config.xml");
 
             // No local config yet - carry an older config file across if one exists.
             if (performLegacyMigration)
-                MigrateLegacyConfigFile(legacyPath);
+                MigrateLegacyConfigFile(programDataPath);
 
-            return legacyPath;
+            return programDataPath;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace DalveVan.Radius
             Name = null;
             Packet = null;
             Attribute = null;
-            Index = 0;
+            Type = 0;
         }
 
         public RadiusAttribute(byte type, string value)
@@ -23,7 +23,7 @@ namespace DalveVan.Radius
             Name = null;
             Packet = null;
             Attribute = null;
-            Index = 0;
+            Type = 0;
             Assemble_Attribute(type, value);
         }
 
@@ -32,14 +32,14 @@ namespace DalveVan.Radius
             Name = null;
             Packet = null;
             Attribute = null;
-            Index = 0;
+            Type = 0;
             Assemble_Attribute(type, value);
         }
 
         /// <summary>
-        /// Index is the attribute type once assembly succeeds. It stays 0 when IP parsing fails.
+        /// Type is the attribute type once assembly succeeds. It stays 0 when IP parsing fails.
         /// </summary>
-        public byte Index { get; private set; }
+        public byte Type { get; private set; }
 
         public byte[] Attribute { get; set; }
 
@@ -80,13 +80,13 @@ namespace DalveVan.Radius
                     Array.Copy(Attribute, 0, pak, 2, Attribute.Length);
 
                     Packet = pak;
-                    Index = type;
+                    Type = type;
                     Name = RadiusUtils.TypeToString(type);
                     ret = true;
                 }
                 catch (Exception)
                 {
-                    Index = 0;
+                    Type = 0;
                     ret = false;
                 }
             }
@@ -101,7 +101,7 @@ namespace DalveVan.Radius
                 Array.Copy(Attribute, 0, pak, 2, value.Length);
 
                 Packet = pak;
-                Index = type;
+                Type = type;
                 Name = RadiusUtils.TypeToString(type);
                 ret = true;
             }
@@ -118,7 +118,7 @@ namespace DalveVan.Radius
             Array.Copy(Attribute, 0, pak, 2, value.Length);
 
             Packet = pak;
-            Index = type;
+            Type = type;
             Name = RadiusUtils.TypeToString(type);
         }
 

@@ -23,7 +23,7 @@ namespace DalveVan.Radius
         /// -1 means no Message-Authenticator was seen. Otherwise it holds the offset of that
         /// attribute's type byte inside RadiusPacket.
         /// </summary>
-        private int _pMessageAuthenticatorValueOffset = -1;
+        private int _pMessageAuthenticatorOffset = -1;
         private RequestResponseType _mRequestResponseCode = RequestResponseType.AccessRequest;
 
         public enum RadiusServerMessageType
@@ -174,7 +174,7 @@ namespace DalveVan.Radius
         {
             // Passes no original authenticator, so a MessageFromServer message always gets -5 from
             // this overload.
-            return CreateByteStream((byte[]) null, 0);
+            return CreateByteStream(null, 0);
         }
 
         /// <summary>
@@ -236,7 +236,6 @@ namespace DalveVan.Radius
             {
                 DebugOutput("Username: " + UserName);
 
-                byte tempCode = (byte) _mRequestResponseCode;
                 // Convert.ToByte throws for identifiers outside 0..255. The catch below turns that
                 // into -2, the same code as a missing shared secret.
                 byte tempId = Convert.ToByte(identifier);
@@ -263,7 +262,7 @@ namespace DalveVan.Radius
                 RadiusPacket = new byte[messageLength];
 
                 int currentPosition = 0;
-                RadiusPacket[0] = tempCode;
+                RadiusPacket[0] = (byte) _mRequestResponseCode;
                 currentPosition++;
                 RadiusPacket[currentPosition] = tempId;
                 currentPosition++;
@@ -285,14 +284,14 @@ namespace DalveVan.Radius
 
                 currentPosition += _pRa.Length;
 
-                _pMessageAuthenticatorValueOffset = -1;
+                _pMessageAuthenticatorOffset = -1;
                 foreach (RadiusAttribute ra in _pAttributeList)
                 {
                     // Records the attribute's start, not its value. Update_Attribute_Packet_Data
                     // skips the 2-byte header from there.
-                    if (ra.Index == (int) RequestResponseAttributeType.Message_Authenticator)
+                    if (ra.Type == (int) RequestResponseAttributeType.Message_Authenticator)
                     {
-                        _pMessageAuthenticatorValueOffset = currentPosition;
+                        _pMessageAuthenticatorOffset = currentPosition;
                     }
 
                     Array.Copy(ra.Packet, 0, RadiusPacket, currentPosition, ra.Packet.Length);
@@ -303,7 +302,7 @@ namespace DalveVan.Radius
                 // Computed over the packet as assembled, with the placeholder value still in the
                 // attribute. For responses the authenticator field still holds originalRa at this
                 // point.
-                if (_pMessageAuthenticatorValueOffset != -1)
+                if (_pMessageAuthenticatorOffset != -1)
                 {
                     // Used only in the trace line below.
                     string clearSecret = RadiusUtils.MaskField(SharedSecret, (SharedSecret.Length / 3), '*');
@@ -316,11 +315,11 @@ namespace DalveVan.Radius
                     }
                 }
 
-                if ((_pMessageAuthenticatorValueOffset != -1) && (msgAuth != null))
+                if ((_pMessageAuthenticatorOffset != -1) && (msgAuth != null))
                 {
                     // Silently does nothing if the placeholder's value length differs from
                     // msgAuth, so the attribute must be added with a value of the same size.
-                    Update_Attribute_Packet_Data(_pMessageAuthenticatorValueOffset, msgAuth);
+                    Update_Attribute_Packet_Data(_pMessageAuthenticatorOffset, msgAuth);
 
                     if (trace)
                     {
@@ -423,8 +422,8 @@ namespace DalveVan.Radius
 
             RadiusAttribute ra = new RadiusAttribute(attrType, value);
 
-            // An Index of 0 is treated as a parse failure, and the attribute is not added.
-            if (ra.Index != 0)
+            // A Type of 0 is treated as a parse failure, and the attribute is not added.
+            if (ra.Type != 0)
             {
                 _pAttributeList.Add(ra);
                 DebugOutput(string.Format("Adding Radius Attribute Type: {0}  ({1}) value: {2}", attrType, ra.Name, value));
@@ -441,7 +440,7 @@ namespace DalveVan.Radius
         }
 
         /// <summary>
-        /// Unlike the string overload, this one neither truncates nor checks Index before adding.
+        /// Unlike the string overload, this one neither truncates nor checks Type before adding.
         /// </summary>
         public void SetAttribute(byte type, byte[] value)
         {
@@ -494,7 +493,7 @@ namespace DalveVan.Radius
             // Returns the first attribute of this type, or null when none is present.
             for (int x = 0; x != _pAttributeList.Count; x++)
             {
-                if (((RadiusAttribute) _pAttributeList[x]).Index == type)
+                if (((RadiusAttribute) _pAttributeList[x]).Type == type)
                 {
                     return (RadiusAttribute) _pAttributeList[x];
                 }
@@ -517,7 +516,7 @@ namespace DalveVan.Radius
             int r = -1;
             for (int x = 0; (x != _pAttributeList.Count && r == -1); x++)
             {
-                if (((RadiusAttribute) _pAttributeList[x]).Index == type)
+                if (((RadiusAttribute) _pAttributeList[x]).Type == type)
                 {
                     r = x;
                 }

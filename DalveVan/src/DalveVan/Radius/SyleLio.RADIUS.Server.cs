@@ -22,7 +22,7 @@ namespace DalveVan.Radius
         /// path, so callers learn the outcome only from ErrorCode (0 after a send, -2 on an
         /// exception) or from what ParseServerRequest set.
         /// </summary>
-        public RadiusMessage ProcessClientRequest(Socket socket, byte[] recieveMaxBytes, int length, EndPoint returnEndPoint, string secret, RadiusServerParams serverparms)
+        public RadiusMessage ProcessClientRequest(Socket socket, byte[] receiveBuffer, int length, EndPoint returnEndPoint, string secret, RadiusServerParams serverparms)
         {
 
             try
@@ -33,7 +33,7 @@ namespace DalveVan.Radius
                 // they are copied out. ParseServerRequest later overwrites the
                 // Message-Authenticator value in this copy with zeros.
                 var receivedBytes = new byte[length];
-                Array.Copy(recieveMaxBytes, receivedBytes, length);
+                Array.Copy(receiveBuffer, receivedBytes, length);
                 RadiusMessage serverRequest;
 
                 if (serverparms.RadiusTrace)
@@ -65,7 +65,7 @@ namespace DalveVan.Radius
                     RadiusUtils.WriteTraceFile("Attributes: ");
                     foreach (RadiusAttribute item in serverRequest.AttributeList)
                     {
-                        RadiusUtils.WriteTraceFile(string.Format("Attribute Name: {0} Attribute Type: {1} Data:{2}", item.Name, item.Index, RadiusUtils.ToHexString(item.PacketData)));
+                        RadiusUtils.WriteTraceFile(string.Format("Attribute Name: {0} Attribute Type: {1} Data:{2}", item.Name, item.Type, RadiusUtils.ToHexString(item.PacketData)));
                     }
                 }
 
@@ -181,7 +181,7 @@ namespace DalveVan.Radius
 
         /// <summary>
         /// An existing attribute of the same type is replaced, so each type appears at most once.
-        /// An attribute whose Index comes out 0 after construction is treated as a parse failure
+        /// An attribute whose Type comes out 0 after construction is treated as a parse failure
         /// and is not added.
         /// </summary>
         public void SetAttribute(ArrayList list, byte type, string value)
@@ -193,7 +193,7 @@ namespace DalveVan.Radius
 
             var attribute = new RadiusAttribute(type, value);
 
-            if (attribute.Index != 0)
+            if (attribute.Type != 0)
             {
                 list.Add(attribute);
                 DebugOutput(String.Format("Adding Radius attribute: {0} name: {1} value: {2}", type, attribute.Name, value));
@@ -247,7 +247,7 @@ namespace DalveVan.Radius
             var retVal = -1;
             for (var i = 0; i != list.Count && retVal == -1; ++i)
             {
-                if (((RadiusAttribute)list[i]).Index == type)
+                if (((RadiusAttribute)list[i]).Type == type)
                 {
                     retVal = i;
                 }
@@ -287,15 +287,14 @@ namespace DalveVan.Radius
 
                 short pos = 0;
                 // Get message code		
-                var messageCode = receivedBytes[(pos)];
+                var messageCode = receivedBytes[pos];
                 // Enum.Parse throws on a code that has no named member, and the catch below turns
                 // that into ErrorCode -6.
                 serverRequest.RequestResponseCode = (RadiusMessage.RequestResponseType)Enum.Parse(typeof(RadiusMessage.RequestResponseType), messageCode.ToString());
 
                 // Get identifier for current message, should be save
                 pos += 1;
-                var messageIdentifier = receivedBytes[(pos)];
-                serverRequest.ClientIdentifier = messageIdentifier;
+                serverRequest.ClientIdentifier = receivedBytes[pos];
 
                 // Extract Authenticator
                 pos += 1;
@@ -320,7 +319,7 @@ namespace DalveVan.Radius
                 // Extract AttributeValuePairs
                 while (pos < numBytes)
                 {
-                    var vsa = receivedBytes[pos];
+                    var attributeType = receivedBytes[pos];
 
                     pos += 1;
                     // Each attribute's length byte includes its 2-byte type and length header. For
@@ -332,7 +331,7 @@ namespace DalveVan.Radius
                     pos += 1;
                     var data = new byte[attributeDataLen];
 
-                    if (vsa == (byte)RadiusMessage.RequestResponseAttributeType.Message_Authenticator)
+                    if (attributeType == (byte)RadiusMessage.RequestResponseAttributeType.Message_Authenticator)
                     {
                         //  Save the MA
                         if (trace)
@@ -351,7 +350,7 @@ namespace DalveVan.Radius
                         Array.Copy(receivedBytes, pos, data, 0, data.Length);
 
                     //  Set the Attribute
-                    serverRequest.SetAttribute(vsa, data);
+                    serverRequest.SetAttribute(attributeType, data);
                     pos += attributeDataLen;
                 }
 

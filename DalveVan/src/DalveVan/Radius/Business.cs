@@ -80,10 +80,10 @@ namespace DalveVan.Radius
             string strPw = password.Substring(0, pwLen);
             string strOtp = password.Substring(pwLen,  password.Length - pwLen);
 
-            string message;
+            string sessionToken;
             QuariVo.Constants.AdminRoleEnum role;
-            bool user = svc.ValidateUser(username, strPw, out message,out role);
-            if (!user)
+            bool validUser = svc.ValidateUser(username, strPw, out sessionToken,out role);
+            if (!validUser)
 			{
 				strOtp = string.Empty;
 			
@@ -156,7 +156,7 @@ namespace DalveVan.Radius
                     byte[] attrValue = ConvertAttributeValue(attr);
 
                     // Check if this attribute would override Service-Type
-                    if (!attr.IsVendorSpecific && attr.Type == 6) // Service-Type
+                    if (!attr.IsVendorSpecific && attr.Type == (byte)RadiusMessage.RequestResponseAttributeType.Service_Type)
                     {
                         serviceTypeSetByCustom = true;
                     }
@@ -164,7 +164,7 @@ namespace DalveVan.Radius
                     if (attr.IsVendorSpecific)
                     {
                         byte[] vendorAttr = BuildVendorSpecificAttribute(attr, attrValue);
-                        rmout.AttributeList.Add(new RadiusAttribute((byte)26, vendorAttr));
+                        rmout.AttributeList.Add(new RadiusAttribute((byte)RadiusMessage.RequestResponseAttributeType.Vendor_Specific, vendorAttr));
                         if (serverparms.RadiusTrace)
                         {
                             RadiusUtils.WriteTraceFile(string.Format(
@@ -214,8 +214,7 @@ namespace DalveVan.Radius
                     throw new ArgumentException("Invalid integer value: " + attr.Value);
 
                 case CustomRadiusAttribute.AttributeDataType.IPv4:
-                    var ip = System.Net.IPAddress.Parse(attr.Value);
-                    return ip.GetAddressBytes();
+                    return System.Net.IPAddress.Parse(attr.Value).GetAddressBytes();
 
                 case CustomRadiusAttribute.AttributeDataType.Octets:
                     return HexStringToBytes(attr.Value);
@@ -519,7 +518,7 @@ namespace DalveVan.Radius
             RadiusAttribute attrState = packet.FindAttribute(RadiusMessage.RequestResponseAttributeType.State);
             if (attrState != null && attrState.PacketData.Length >= 4)
             {
-                state = (short)attrState.PacketData[3];
+                state = attrState.PacketData[3];
             }
 
             if (serverparms.RadiusTrace)
@@ -528,7 +527,7 @@ namespace DalveVan.Radius
             }
 
 
-            bool bNoNewUserNameDevices = false; //MUST BE SET TO A COMPUTED VALUE BELOW....
+            bool bUserHasNoDevices = false; //MUST BE SET TO A COMPUTED VALUE BELOW....
 
 
             //Issue queries to the MFA API Server
@@ -586,7 +585,7 @@ namespace DalveVan.Radius
 	                         username, svc.ErrorCode, GetHelpfulMessage(svc))); 
 
 
-						if (serverparms.EnforceLocalPolicies && (int)svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin)
+						if (serverparms.EnforceLocalPolicies && svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin)
 						{
 							if (serverparms.RadiusTrace)
 							{
@@ -619,7 +618,7 @@ namespace DalveVan.Radius
 	                }
 
 
-					if (svc.ErrorCode != 0 && svc.ErrorCode != 9122)
+					if (svc.ErrorCode != 0 && svc.ErrorCode != (int)AuditResultCode.PinResetMode)
 	                {
 	                    //9122 Password Reset In Progress....Other Cases should be processed normally....
 	                    if (serverparms.RadiusTrace)
@@ -636,11 +635,11 @@ namespace DalveVan.Radius
 	                        if (serverparms.AllowSingleFactor &&
 	                            svc.ErrorCode == (int)QuariVo.Constants.AuditResultCode.InvalidPartnerUserLogin)
 	                        {
-	                            bNoNewUserNameDevices = true;
+	                            bUserHasNoDevices = true;
 							}
 						}
 
-						if (!bNoNewUserNameDevices)
+						if (!bUserHasNoDevices)
 						{
 							string msg = RadiusUtils.getSystemMessage("RADAPI_REPLY_NO_USER_FOR_CLIENT")
 		                        + svc.ErrorMsg;
@@ -669,7 +668,7 @@ namespace DalveVan.Radius
 	            }
 	            //Has this username got at least one device???????? If not then automatically authenticate if adldap/none....
 	            if (serverparms.DirAuthType == RadiusServerParams.DirectoryAuthenticationType.None &
-	                bNoNewUserNameDevices)
+	                bUserHasNoDevices)
 	            {
 					string msg = RadiusUtils.getSystemMessage("RADAPI_REPLY_NO_USER_OTP_DEVICE");
 	                rmout.SetAttribute(RadiusMessage.RequestResponseAttributeType.Reply_Message, msg); 
@@ -687,11 +686,11 @@ namespace DalveVan.Radius
 	            {
 	                //This might occur if there's a bad connection to the agency server<->MFA server...
 	                u.Devices = new QuariVo.Device[] { };
-	                bNoNewUserNameDevices = true;
+	                bUserHasNoDevices = true;
 	            }
 	            else if (u.Devices.Length == 0)
 	            {
-	                bNoNewUserNameDevices = true;
+	                bUserHasNoDevices = true;
 	            }
 	            if (serverparms.RadiusTrace)
 	            {
@@ -740,18 +739,18 @@ namespace DalveVan.Radius
 	            if (userSess != null)
 	            {
 	                DateTime now = DateTime.Now;
-	                TimeSpan dipsersionSpan = now.Subtract(userSess.LastLoginAttempt);
+	                TimeSpan elapsed = now.Subtract(userSess.LastLoginAttempt);
 
 	                if (serverparms.RadiusTrace)
 	                {
-	                    RadiusUtils.WriteTraceFile(string.Format("Elapsed Time {0}", dipsersionSpan.TotalSeconds));  
+	                    RadiusUtils.WriteTraceFile(string.Format("Elapsed Time {0}", elapsed.TotalSeconds));  
 	                }
 
-	                if (((int)dipsersionSpan.TotalSeconds) > 120)
+	                if (((int)elapsed.TotalSeconds) > 120)
 	                {
 	                    if (serverparms.RadiusTrace)
 	                    {
-	                        RadiusUtils.WriteTraceFile(string.Format("Time Expired {0} seconds", dipsersionSpan.TotalSeconds));
+	                        RadiusUtils.WriteTraceFile(string.Format("Time Expired {0} seconds", elapsed.TotalSeconds));
 	                    }
 
 	                    state = 0; //Force a view into the users state....
@@ -892,26 +891,26 @@ namespace DalveVan.Radius
 
 
 
-							DomainAuthentication.AuthenticateUserResponse rc1 = DomainAuthentication.AuthenticateUser(domain, userOnly, password,
+							DomainAuthentication.AuthenticateUserResponse domainResult = DomainAuthentication.AuthenticateUser(domain, userOnly, password,
 								serverparms.UseSecurityGroups,
 								serverparms.MfaSecurityGroup,
 								serverparms.SfaSecurityGroup,
 								out reqToken);
 
-							if (rc1 == DomainAuthentication.AuthenticateUserResponse.Failed ||
-								rc1 == DomainAuthentication.AuthenticateUserResponse.FailedNotInGroup)
+							if (domainResult == DomainAuthentication.AuthenticateUserResponse.Failed ||
+								domainResult == DomainAuthentication.AuthenticateUserResponse.FailedNotInGroup)
 							{
 								msg = RadiusUtils.getSystemMessage("RADAPI_REPLY_INVALID_PASSWORD");
 								if (serverparms.RadiusTrace)
 								{
-									RadiusUtils.WriteTraceFile(rc1 == DomainAuthentication.AuthenticateUserResponse.FailedNotInGroup ? "AD Authentication FAILED: User not in a security group." : "AD Authentication FAILED:" + reqToken);
+									RadiusUtils.WriteTraceFile(domainResult == DomainAuthentication.AuthenticateUserResponse.FailedNotInGroup ? "AD Authentication FAILED: User not in a security group." : "AD Authentication FAILED:" + reqToken);
 									RadiusUtils.WriteTraceFile("Returning Radius AccessReject");
 								}
 								rmout.SetAttribute(RadiusMessage.RequestResponseAttributeType.Reply_Message, msg); 
 								rmout.RequestResponseCode = RadiusMessage.RequestResponseType.AccessReject;
 								return;
 							}
-							else if (rc1 == DomainAuthentication.AuthenticateUserResponse.Success)
+							else if (domainResult == DomainAuthentication.AuthenticateUserResponse.Success)
 							{
 								//User is OK and in the SFA group. Enough to get in...
 	                            RadiusUtils.WriteTraceFile("User is authenticated and in the SFA" +
@@ -1069,7 +1068,7 @@ namespace DalveVan.Radius
 
 					//	2FA device does not matter --- if user is single factor....
 					//Sequence here does not matter......
-					if (bNoNewUserNameDevices == true)
+					if (bUserHasNoDevices == true)
 					{
 
 						if (!serverparms.AllowSingleFactor)
@@ -1224,7 +1223,7 @@ namespace DalveVan.Radius
 	                {  
 	                    int iSm = (int)sm;
 
-	                    if (iSm == 0 /*sms*/|| sm  == SendOtpDeliveryMethods.Email || sm == SendOtpDeliveryMethods.Voice)
+	                    if (sm == SendOtpDeliveryMethods.Sms || sm  == SendOtpDeliveryMethods.Email || sm == SendOtpDeliveryMethods.Voice)
 	                    {
 	                        if (serverparms.RadiusTrace)
 	                        {
@@ -1311,8 +1310,7 @@ namespace DalveVan.Radius
 
 	                        if (svc.ErrorCode != 0)
 	                        {
-	                            string msg2 = svc.ErrorMsg;
-	                            rmout.SetAttribute(RadiusMessage.RequestResponseAttributeType.Reply_Message, msg2); 
+	                            rmout.SetAttribute(RadiusMessage.RequestResponseAttributeType.Reply_Message, svc.ErrorMsg); 
 	                            rmout.RequestResponseCode = RadiusMessage.RequestResponseType.AccessReject;
 	                            if (serverparms.RadiusTrace)
 	                            {
@@ -1325,8 +1323,8 @@ namespace DalveVan.Radius
 							}
 							else
 							{
-								string msg3;
-								if (!WaitOnPush(svc, username, pushTokenOut, (SendPushMessageDeliveryMethods)iSm, serverparms.RadiusTrace, out msg3))
+								string pushMessage;
+								if (!WaitOnPush(svc, username, pushTokenOut, (SendPushMessageDeliveryMethods)iSm, serverparms.RadiusTrace, out pushMessage))
 								{
 									if (serverparms.RadiusTrace)
 									{
@@ -1335,8 +1333,7 @@ namespace DalveVan.Radius
 											GetHelpfulMessage(svc)));
 										RadiusUtils.WriteTraceFile("Returning Radius AccessReject");
 									}
-									string msg2 = msg3;
-									rmout.SetAttribute(RadiusMessage.RequestResponseAttributeType.Reply_Message, msg2);
+									rmout.SetAttribute(RadiusMessage.RequestResponseAttributeType.Reply_Message, pushMessage);
 									rmout.RequestResponseCode = RadiusMessage.RequestResponseType.AccessReject;
 								}
 								else
@@ -1559,7 +1556,7 @@ namespace DalveVan.Radius
         private static string GetHelpfulMessage(QuariVo.AuthServerRestApi api)
         {
             string msg = api.ErrorMsg;
-            if (api.ErrorCode == 9131)
+            if (api.ErrorCode == (int)AuditResultCode.ApiAccessViolation)
             {
                 if (!string.IsNullOrEmpty(api.ErrorMsg))
                 {
@@ -1567,7 +1564,7 @@ namespace DalveVan.Radius
                 }
                 msg += "This api request is not permitted with the application key you are using. Enable this capability for this key.";
             }
-            else if (api.ErrorCode == 9998)
+            else if (api.ErrorCode == ServerConnectivityFailure)
             {
                 if (!string.IsNullOrEmpty(api.ErrorMsg))
                 {
@@ -1718,19 +1715,19 @@ namespace DalveVan.Radius
 
 				switch (svc.ErrorCode)
 				{
-					case 9116:
+					case (int)AuditResultCode.PushBadTooEarly:
 
 						message = "Push authentication has not been approved yet.";
 						Thread.Sleep(1000);
 						break;
 
-					case 9111:
+					case (int)AuditResultCode.PushExpiredFailure:
 						message = del == SendPushMessageDeliveryMethods.PushVoice ? 
 							"Voice authentication expired. Try sending again." : "Push authentication expired. Try sending again.";
 						waiting = false;
 						break;
 
-					case 9999:
+					case (int)AuditResultCode.NetworkError:
 						message = "NetworkError";
 						waiting = false;
 						break;

@@ -360,8 +360,7 @@ namespace DalveVan.Radius
                 }
 
                 // The third argument is always 0 for clients read from config.
-                var client = new ClientInfo(ip, secret, 0);
-                clients.Add(client);
+                clients.Add(new ClientInfo(ip, secret, 0));
                 clientCount++;
             }
 
@@ -515,7 +514,7 @@ namespace DalveVan.Radius
 
             var attr = new CustomRadiusAttribute
             {
-                Type = 26, // Vendor-Specific
+                Type = (byte)RadiusMessage.RequestResponseAttributeType.Vendor_Specific,
                 VendorId = vendorId,
                 VendorType = vendorType,
                 Name = name,

@@ -67,7 +67,7 @@ namespace DalveVan.Radius
         public bool Assemble_Attribute(byte type, string value)
         {
             bool ret;
-            if (type == 4 || type == 8)
+            if (type == (byte)RadiusMessage.RequestResponseAttributeType.NAS_IP_Address || type == (byte)RadiusMessage.RequestResponseAttributeType.Framed_IP_Address)
             {
                 try
                 {

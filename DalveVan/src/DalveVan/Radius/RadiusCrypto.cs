@@ -26,16 +26,16 @@ namespace DalveVan.Radius
             md5.Dispose();
 
             string md5HashStr = RadiusUtils.ToHexString(md5Hash);
-            // Rounds the length up to whole 16-byte blocks. For example, 20 characters give ix = 2
+            // Rounds the length up to whole 16-byte blocks. For example, 20 characters give blockCount = 2
             // and a 32-byte body, and an empty password gives an empty array.
-            int ix = clearTextPw.Length / 16;
-            if (clearTextPw.Length % 16 != 0) ++ix;
+            int blockCount = clearTextPw.Length / 16;
+            if (clearTextPw.Length % 16 != 0) ++blockCount;
 
-            byte[] body = new byte[ix * 16];
+            byte[] body = new byte[blockCount * 16];
 
-            for (int i = 0; i < ix; i++)
+            for (int i = 0; i < blockCount; i++)
             {
-                string xor = clearTextPw.Length < (i + 1) * 16
+                string chunk = clearTextPw.Length < (i + 1) * 16
                     ? clearTextPw.Substring(i * 16, clearTextPw.Length - i * 16)
                     : clearTextPw.Substring(i * 16, 16);
 
@@ -44,7 +44,7 @@ namespace DalveVan.Radius
                     int a = (2 * j > md5HashStr.Length) ? 0 : Convert.ToInt32(md5HashStr.Substring(2 * j, 2), 16);
                     // Positions past the end of the last chunk XOR with 0, so the tail of the
                     // final block is the bare key stream.
-                    int b = (j < xor.Length) ? xor[j] : 0;
+                    int b = (j < chunk.Length) ? chunk[j] : 0;
                     int c = a ^ b;
                     body[(i * 16) + j] = (byte)c;
                 }
@@ -68,7 +68,7 @@ namespace DalveVan.Radius
         /// Decrypts a PAP-encoded password.
         /// </summary>
         public static string DecryptPAP_PW(
-            byte[] encyptedPw,
+            byte[] encryptedPw,
             string sharedSecret,
             byte[] requestAuthenticator)
         {
@@ -80,15 +80,15 @@ namespace DalveVan.Radius
 
             // The input is zero-padded up to a multiple of 16 before decoding. For example, 20
             // bytes are decoded as 32.
-            int at = encyptedPw.Length / 16;
-            bool remainder = encyptedPw.Length % 16 != 0;
-            if (remainder) ++at;
+            int blockCount = encryptedPw.Length / 16;
+            bool remainder = encryptedPw.Length % 16 != 0;
+            if (remainder) ++blockCount;
 
-            byte[] password = new byte[at * 16];
-            byte[] blocks = new byte[at * 16];
-            Array.Copy(encyptedPw, 0, blocks, 0, encyptedPw.Length);
+            byte[] password = new byte[blockCount * 16];
+            byte[] blocks = new byte[blockCount * 16];
+            Array.Copy(encryptedPw, 0, blocks, 0, encryptedPw.Length);
 
-            for (int i = 0; i < at; i++)
+            for (int i = 0; i < blockCount; i++)
             {
                 for (int j = 0; j <= 15; ++j)
                 {
@@ -121,7 +121,7 @@ namespace DalveVan.Radius
 
             // With no zero byte, the result is cut to the input length. An empty input returns an
             // empty string.
-            byte[] fallback = new byte[encyptedPw.Length];
+            byte[] fallback = new byte[encryptedPw.Length];
             Array.Copy(password, 0, fallback, 0, fallback.Length);
             return Encoding.GetEncoding(28591).GetString(fallback);
         }

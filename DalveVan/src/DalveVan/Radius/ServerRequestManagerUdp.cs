@@ -75,7 +75,7 @@ namespace DalveVan.Radius
             int threadRetryCount = 0;
 
             RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(),
-                                     "Radius Service-" + RadiusUtils.SetBuildDate(),
+                                     "Radius Service-" + RadiusUtils.GetBuildText(),
                                      EventLogEntryType.Information,
                                      2,
                                      1);
@@ -110,7 +110,7 @@ namespace DalveVan.Radius
             try
             {
                 RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(), "Radius Service-Setting Tls", EventLogEntryType.Information, 2, 1);
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(SecurityProtocolType.Tls13 | SecurityProtocolType.Tls12);
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls13 | SecurityProtocolType.Tls12;
                 RadiusUtils.WriteLogEntry(RadiusUtils.GetEventSourceName(), "Radius Service-Setting OutboundHttpConnections", EventLogEntryType.Information, 2, 1);
                 if (_serverparms.OutboundHttpConnections == 0)
                     _serverparms.OutboundHttpConnections = ServicePointManager.DefaultConnectionLimit;

@@ -23,9 +23,7 @@ namespace DalveVan.Radius
 
         public static int getWorkerThreadId()
         {
-            var thread = Thread.CurrentThread;
-            var tid = thread.ManagedThreadId;
-            return tid;
+            return Thread.CurrentThread.ManagedThreadId;
         }
 
         public static string ByteArrayToString(byte[] b)
@@ -54,7 +52,7 @@ namespace DalveVan.Radius
             return sb.ToString();
         }
 
-        public static string SetBuildDate()
+        public static string GetBuildText()
         {
             var ver = Assembly.GetExecutingAssembly().GetName().Version;
             return string.Format("Build: {0}", ver) + " [" + GetBuildDate(ver.ToString()) + "]";
@@ -144,14 +142,14 @@ namespace DalveVan.Radius
         /// <returns>Value</returns>
         public static string getSystemMessage(string sMessageName)
         {
-            string sDummy = "";
+            string sErrorMsg = "";
             var oCurrCult = Thread.CurrentThread.CurrentCulture;
 
             // When the resource lookup yields an empty string, the error text from the private
             // overload is returned in its place. That text may be empty too.
-            string sRes = getSystemMessage("AlteRex.SyleLioRadiusMessages", sMessageName, oCurrCult, out sDummy);
+            string sRes = getSystemMessage("AlteRex.SyleLioRadiusMessages", sMessageName, oCurrCult, out sErrorMsg);
             if (sRes.Length == 0)
-                sRes = sDummy;
+                sRes = sErrorMsg;
             return sRes;
         }
 
@@ -209,7 +207,7 @@ namespace DalveVan.Radius
 
         public static byte[] intToByteArray(int value)
         {
-            // For attribute TypeOfService attrib length should be two bytes (note that BitConvertor.GetByte returns little-endian value)
+            // For attribute TypeOfService attrib length should be two bytes (note that BitConverter.GetBytes returns little-endian value)
             var bytes = BitConverter.GetBytes((short)value);
             // The value is cut to 16 bits and written big-endian. For example, 258 gives 01 02.
             // Larger values lose their high bits.
@@ -330,9 +328,9 @@ namespace DalveVan.Radius
                 if (endpoint.ToLower().StartsWith("prod") || endpoint.ToLower().StartsWith("production") || endpoint.ToLower().StartsWith("legacy")
                     || endpoint.ToLower().StartsWith("sandbox"))
                 {
-                    var pos = endpoint.Split('-');
-                    if (pos.Length > 0)
-                        return pos[0].Trim();
+                    var parts = endpoint.Split('-');
+                    if (parts.Length > 0)
+                        return parts[0].Trim();
                 }
                 else
                 {
@@ -349,13 +347,12 @@ namespace DalveVan.Radius
             // changes.
             using (var hmac = new HMACMD5(Encoding.ASCII.GetBytes(sharedSecret)))
             {
-                var hash = hmac.ComputeHash(packetData);
-                return hash;
+                return hmac.ComputeHash(packetData);
             }
         }
 
-        static readonly object Locker = new object();
-        static readonly object Locker2 = new object();
+        static readonly object TraceFileLocker = new object();
+        static readonly object EventLogLocker = new object();
 
         public static string WriteTraceFile(string message)
         {
@@ -363,7 +360,7 @@ namespace DalveVan.Radius
             // One lock serializes every trace write within the process. The file is named after
             // the event source plus the local date, for example SyleLioRadiusServer20240105.log,
             // while each line carries a UTC timestamp.
-            lock (Locker)
+            lock (TraceFileLocker)
             {
                 var traceDirectory = new StringBuilder(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
 
@@ -419,7 +416,7 @@ namespace DalveVan.Radius
         {
             var sRetMsg = string.Empty;
 
-            lock (Locker2)
+            lock (EventLogLocker)
             {
                 var logger = new EventLog();
 

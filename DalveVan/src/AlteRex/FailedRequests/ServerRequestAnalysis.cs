@@ -66,7 +66,7 @@ namespace AlteRex.FailedRequests
         /// true once PolicyFindUserExclusionDictionarySize has been reached; checked again before
         /// every new entry.
         /// </summary>
-        private Boolean _IsMaxExclusionTimesReached = false;
+        private Boolean _isExclusionDictionaryFull = false;
 
         /// <summary>
         /// Constructor for intializing Radius server analysis with a set of policies only.
@@ -92,7 +92,7 @@ namespace AlteRex.FailedRequests
             _policies = policies;
             _userExclusionDictionary = dictionary;
             _serverParams = serverParams;
-            _IsMaxExclusionTimesReached = dictionary.Count >= _serverParams.PolicyFindUserExclusionDictionarySize;
+            _isExclusionDictionaryFull = dictionary.Count >= _serverParams.PolicyFindUserExclusionDictionarySize;
         }
 
         /// <summary>
@@ -232,8 +232,8 @@ namespace AlteRex.FailedRequests
             }
 
             // Once the cap is met, no new key is added, and true is still returned.
-            _IsMaxExclusionTimesReached = _serverParams != null && _userExclusionDictionary.Count >= _serverParams.PolicyFindUserExclusionDictionarySize;
-            if( _IsMaxExclusionTimesReached )
+            _isExclusionDictionaryFull = _serverParams != null && _userExclusionDictionary.Count >= _serverParams.PolicyFindUserExclusionDictionarySize;
+            if( _isExclusionDictionaryFull )
             {
                 RadiusUtils.WriteTraceFile( string.Format( "LogUserAuthenticationRequest() PolicyFindUserExclusionDictionarySize of {0} has been reached. No new usernames will be added to UserExclusionDictionary.", _serverParams.PolicyFindUserExclusionDictionarySize ) );
                 return true;        // Exceeding max exclusion times mean new entries are no longer accepted

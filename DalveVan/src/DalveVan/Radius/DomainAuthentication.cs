@@ -59,7 +59,7 @@ namespace DalveVan.Radius
 
             // This is set only when the user qualified through the SFA group. It turns a good
             // logon into Success instead of SuccessChallengeMfa.
-            bool sfaContext = false;
+            bool inSfaGroup = false;
             
             var log = new StringBuilder();
 
@@ -97,7 +97,7 @@ namespace DalveVan.Radius
                                 else
                                 {
                                     log.Append($" User {user} is a member of the SFA security group {sfaSecurityGroup}.");
-                                    sfaContext = true;
+                                    inSfaGroup = true;
                                     
                                 }
                             }
@@ -127,7 +127,7 @@ namespace DalveVan.Radius
                             else
                             {
                                 log.Append($" User {user} is a member of SFA security group {sfaSecurityGroup}.");
-                                sfaContext = true;
+                                inSfaGroup = true;
                             }
                         }
                         else
@@ -144,9 +144,9 @@ namespace DalveVan.Radius
                 // rejected without LogonUser ever being called.
                 if (LogonUser(user, domain, password, LOGON32_LOGON_NETWORK, LOGON32_PROVIDER_DEFAULT, ref loginTokenPtr))
                 {
-                    // When group checks are off, sfaContext stays false, so every successful logon
+                    // When group checks are off, inSfaGroup stays false, so every successful logon
                     // asks for MFA.
-                    response = sfaContext ? AuthenticateUserResponse.Success : AuthenticateUserResponse.SuccessChallengeMfa;
+                    response = inSfaGroup ? AuthenticateUserResponse.Success : AuthenticateUserResponse.SuccessChallengeMfa;
                     log.Append($" User AD authenticated.");
                     errorMsg = log.ToString();
                 }

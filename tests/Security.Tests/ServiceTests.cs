@@ -16,7 +16,7 @@ namespace Security.Tests
         [Fact]
         public void AnswersAWhitelistedClientAndStopsOnRequest()
         {
-            ServicePointManager.DefaultConnectionLimit = 2; // the framework's default
+            ServicePointManager.DefaultConnectionLimit = ServicePointManager.DefaultPersistentConnectionLimit;
             var host = new RadiusHost("<OutboundHttpConnections>25</OutboundHttpConnections>");
             var reply = host.Send("alice", "123456");
 

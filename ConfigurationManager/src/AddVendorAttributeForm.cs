@@ -199,7 +199,7 @@ namespace ConfigurationManager
                 _attribute = new CustomRadiusAttribute();
             }
 
-            _attribute.Type = 26; // Vendor-Specific type
+            _attribute.Type = (byte)RadiusMessage.RequestResponseAttributeType.Vendor_Specific;
             // May be empty, because the name is optional.
             _attribute.Name = textBoxName.Text.Trim();
             _attribute.Value = value;

@@ -42,8 +42,8 @@ namespace ConfigurationManager
             this.textBoxIP19 = new System.Windows.Forms.TextBox();
             this.textBoxSS20 = new System.Windows.Forms.TextBox();
             this.textBoxSS19 = new System.Windows.Forms.TextBox();
-            this.label29 = new System.Windows.Forms.Label();
-            this.label30 = new System.Windows.Forms.Label();
+            this.labelSS20 = new System.Windows.Forms.Label();
+            this.labelSS19 = new System.Windows.Forms.Label();
             this.labelIP20 = new System.Windows.Forms.Label();
             this.labelIP19 = new System.Windows.Forms.Label();
             this.buttonPing18 = new System.Windows.Forms.Button();
@@ -54,8 +54,8 @@ namespace ConfigurationManager
             this.textBoxIP17 = new System.Windows.Forms.TextBox();
             this.textBoxSS18 = new System.Windows.Forms.TextBox();
             this.textBoxSS17 = new System.Windows.Forms.TextBox();
-            this.label33 = new System.Windows.Forms.Label();
-            this.label34 = new System.Windows.Forms.Label();
+            this.labelSS18 = new System.Windows.Forms.Label();
+            this.labelSS17 = new System.Windows.Forms.Label();
             this.labelIP18 = new System.Windows.Forms.Label();
             this.labelIP17 = new System.Windows.Forms.Label();
             this.buttonPing16 = new System.Windows.Forms.Button();
@@ -66,8 +66,8 @@ namespace ConfigurationManager
             this.textBoxIP15 = new System.Windows.Forms.TextBox();
             this.textBoxSS16 = new System.Windows.Forms.TextBox();
             this.textBoxSS15 = new System.Windows.Forms.TextBox();
-            this.label13 = new System.Windows.Forms.Label();
-            this.label14 = new System.Windows.Forms.Label();
+            this.labelSS16 = new System.Windows.Forms.Label();
+            this.labelSS15 = new System.Windows.Forms.Label();
             this.labelIP16 = new System.Windows.Forms.Label();
             this.labelIP15 = new System.Windows.Forms.Label();
             this.buttonPing14 = new System.Windows.Forms.Button();
@@ -78,8 +78,8 @@ namespace ConfigurationManager
             this.textBoxIP13 = new System.Windows.Forms.TextBox();
             this.textBoxSS14 = new System.Windows.Forms.TextBox();
             this.textBoxSS13 = new System.Windows.Forms.TextBox();
-            this.label17 = new System.Windows.Forms.Label();
-            this.label18 = new System.Windows.Forms.Label();
+            this.labelSS14 = new System.Windows.Forms.Label();
+            this.labelSS13 = new System.Windows.Forms.Label();
             this.labelIP14 = new System.Windows.Forms.Label();
             this.labelIP13 = new System.Windows.Forms.Label();
             this.buttonPing12 = new System.Windows.Forms.Button();
@@ -90,8 +90,8 @@ namespace ConfigurationManager
             this.textBoxIP11 = new System.Windows.Forms.TextBox();
             this.textBoxSS12 = new System.Windows.Forms.TextBox();
             this.textBoxSS11 = new System.Windows.Forms.TextBox();
-            this.label21 = new System.Windows.Forms.Label();
-            this.label22 = new System.Windows.Forms.Label();
+            this.labelSS12 = new System.Windows.Forms.Label();
+            this.labelSS11 = new System.Windows.Forms.Label();
             this.labelIP12 = new System.Windows.Forms.Label();
             this.labelIP11 = new System.Windows.Forms.Label();
             this.buttonPing10 = new System.Windows.Forms.Button();
@@ -102,8 +102,8 @@ namespace ConfigurationManager
             this.textBoxIP9 = new System.Windows.Forms.TextBox();
             this.textBoxSS10 = new System.Windows.Forms.TextBox();
             this.textBoxSS9 = new System.Windows.Forms.TextBox();
-            this.label25 = new System.Windows.Forms.Label();
-            this.label26 = new System.Windows.Forms.Label();
+            this.labelSS10 = new System.Windows.Forms.Label();
+            this.labelSS9 = new System.Windows.Forms.Label();
             this.labelIP10 = new System.Windows.Forms.Label();
             this.labelIP9 = new System.Windows.Forms.Label();
             this.buttonPing8 = new System.Windows.Forms.Button();
@@ -114,8 +114,8 @@ namespace ConfigurationManager
             this.textBoxIP7 = new System.Windows.Forms.TextBox();
             this.textBoxSS8 = new System.Windows.Forms.TextBox();
             this.textBoxSS7 = new System.Windows.Forms.TextBox();
-            this.label5 = new System.Windows.Forms.Label();
-            this.label6 = new System.Windows.Forms.Label();
+            this.labelSS8 = new System.Windows.Forms.Label();
+            this.labelSS7 = new System.Windows.Forms.Label();
             this.labelIP8 = new System.Windows.Forms.Label();
             this.labelIP7 = new System.Windows.Forms.Label();
             this.buttonPing6 = new System.Windows.Forms.Button();
@@ -126,8 +126,8 @@ namespace ConfigurationManager
             this.textBoxIP5 = new System.Windows.Forms.TextBox();
             this.textBoxSS6 = new System.Windows.Forms.TextBox();
             this.textBoxSS5 = new System.Windows.Forms.TextBox();
-            this.label9 = new System.Windows.Forms.Label();
-            this.label10 = new System.Windows.Forms.Label();
+            this.labelSS6 = new System.Windows.Forms.Label();
+            this.labelSS5 = new System.Windows.Forms.Label();
             this.labelIP6 = new System.Windows.Forms.Label();
             this.labelIP5 = new System.Windows.Forms.Label();
             this.buttonPing4 = new System.Windows.Forms.Button();
@@ -138,8 +138,8 @@ namespace ConfigurationManager
             this.textBoxIP3 = new System.Windows.Forms.TextBox();
             this.textBoxSS4 = new System.Windows.Forms.TextBox();
             this.textBoxSS3 = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelSS4 = new System.Windows.Forms.Label();
+            this.labelSS3 = new System.Windows.Forms.Label();
             this.labelIP4 = new System.Windows.Forms.Label();
             this.labelIP3 = new System.Windows.Forms.Label();
             this.buttonPing2 = new System.Windows.Forms.Button();
@@ -170,8 +170,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP19);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS20);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS19);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label29);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label30);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS20);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS19);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP20);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP19);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing18);
@@ -182,8 +182,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP17);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS18);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS17);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label33);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label34);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS18);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS17);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP18);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP17);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing16);
@@ -194,8 +194,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP15);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS16);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS15);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label13);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label14);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS16);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS15);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP16);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP15);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing14);
@@ -206,8 +206,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP13);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS14);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS13);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label17);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label18);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS14);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS13);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP14);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP13);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing12);
@@ -218,8 +218,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP11);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS12);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS11);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label21);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label22);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS12);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS11);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP12);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP11);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing10);
@@ -230,8 +230,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP9);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS10);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS9);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label25);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label26);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS10);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS9);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP10);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP9);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing8);
@@ -242,8 +242,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP7);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS8);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS7);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label5);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label6);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS8);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS7);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP8);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP7);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing6);
@@ -254,8 +254,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP5);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS6);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS5);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label9);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label10);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS6);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS5);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP6);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP5);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing4);
@@ -266,8 +266,8 @@ namespace ConfigurationManager
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxIP3);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS4);
             this.groupBoxAllowIPConnection.Controls.Add(this.textBoxSS3);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label1);
-            this.groupBoxAllowIPConnection.Controls.Add(this.label2);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS4);
+            this.groupBoxAllowIPConnection.Controls.Add(this.labelSS3);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP4);
             this.groupBoxAllowIPConnection.Controls.Add(this.labelIP3);
             this.groupBoxAllowIPConnection.Controls.Add(this.buttonPing2);
@@ -387,25 +387,25 @@ namespace ConfigurationManager
             this.textBoxSS19.TabIndex = 37;
             this.textBoxSS19.UseSystemPasswordChar = true;
             // 
-            // label29
+            // labelSS20
             // 
-            this.label29.AutoSize = true;
-            this.label29.Location = new System.Drawing.Point(365, 626);
-            this.label29.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label29.Name = "label29";
-            this.label29.Size = new System.Drawing.Size(53, 17);
-            this.label29.TabIndex = 108;
-            this.label29.Text = "Secret:";
+            this.labelSS20.AutoSize = true;
+            this.labelSS20.Location = new System.Drawing.Point(365, 626);
+            this.labelSS20.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS20.Name = "labelSS20";
+            this.labelSS20.Size = new System.Drawing.Size(53, 17);
+            this.labelSS20.TabIndex = 108;
+            this.labelSS20.Text = "Secret:";
             // 
-            // label30
+            // labelSS19
             // 
-            this.label30.AutoSize = true;
-            this.label30.Location = new System.Drawing.Point(365, 597);
-            this.label30.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label30.Name = "label30";
-            this.label30.Size = new System.Drawing.Size(53, 17);
-            this.label30.TabIndex = 109;
-            this.label30.Text = "Secret:";
+            this.labelSS19.AutoSize = true;
+            this.labelSS19.Location = new System.Drawing.Point(365, 597);
+            this.labelSS19.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS19.Name = "labelSS19";
+            this.labelSS19.Size = new System.Drawing.Size(53, 17);
+            this.labelSS19.TabIndex = 109;
+            this.labelSS19.Text = "Secret:";
             // 
             // labelIP20
             // 
@@ -501,25 +501,25 @@ namespace ConfigurationManager
             this.textBoxSS17.TabIndex = 33;
             this.textBoxSS17.UseSystemPasswordChar = true;
             // 
-            // label33
+            // labelSS18
             // 
-            this.label33.AutoSize = true;
-            this.label33.Location = new System.Drawing.Point(365, 565);
-            this.label33.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label33.Name = "label33";
-            this.label33.Size = new System.Drawing.Size(53, 17);
-            this.label33.TabIndex = 96;
-            this.label33.Text = "Secret:";
+            this.labelSS18.AutoSize = true;
+            this.labelSS18.Location = new System.Drawing.Point(365, 565);
+            this.labelSS18.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS18.Name = "labelSS18";
+            this.labelSS18.Size = new System.Drawing.Size(53, 17);
+            this.labelSS18.TabIndex = 96;
+            this.labelSS18.Text = "Secret:";
             // 
-            // label34
+            // labelSS17
             // 
-            this.label34.AutoSize = true;
-            this.label34.Location = new System.Drawing.Point(365, 535);
-            this.label34.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label34.Name = "label34";
-            this.label34.Size = new System.Drawing.Size(53, 17);
-            this.label34.TabIndex = 97;
-            this.label34.Text = "Secret:";
+            this.labelSS17.AutoSize = true;
+            this.labelSS17.Location = new System.Drawing.Point(365, 535);
+            this.labelSS17.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS17.Name = "labelSS17";
+            this.labelSS17.Size = new System.Drawing.Size(53, 17);
+            this.labelSS17.TabIndex = 97;
+            this.labelSS17.Text = "Secret:";
             // 
             // labelIP18
             // 
@@ -615,25 +615,25 @@ namespace ConfigurationManager
             this.textBoxSS15.TabIndex = 29;
             this.textBoxSS15.UseSystemPasswordChar = true;
             // 
-            // label13
+            // labelSS16
             // 
-            this.label13.AutoSize = true;
-            this.label13.Location = new System.Drawing.Point(365, 503);
-            this.label13.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label13.Name = "label13";
-            this.label13.Size = new System.Drawing.Size(53, 17);
-            this.label13.TabIndex = 84;
-            this.label13.Text = "Secret:";
+            this.labelSS16.AutoSize = true;
+            this.labelSS16.Location = new System.Drawing.Point(365, 503);
+            this.labelSS16.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS16.Name = "labelSS16";
+            this.labelSS16.Size = new System.Drawing.Size(53, 17);
+            this.labelSS16.TabIndex = 84;
+            this.labelSS16.Text = "Secret:";
             // 
-            // label14
+            // labelSS15
             // 
-            this.label14.AutoSize = true;
-            this.label14.Location = new System.Drawing.Point(365, 474);
-            this.label14.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label14.Name = "label14";
-            this.label14.Size = new System.Drawing.Size(53, 17);
-            this.label14.TabIndex = 85;
-            this.label14.Text = "Secret:";
+            this.labelSS15.AutoSize = true;
+            this.labelSS15.Location = new System.Drawing.Point(365, 474);
+            this.labelSS15.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS15.Name = "labelSS15";
+            this.labelSS15.Size = new System.Drawing.Size(53, 17);
+            this.labelSS15.TabIndex = 85;
+            this.labelSS15.Text = "Secret:";
             // 
             // labelIP16
             // 
@@ -729,25 +729,25 @@ namespace ConfigurationManager
             this.textBoxSS13.TabIndex = 25;
             this.textBoxSS13.UseSystemPasswordChar = true;
             // 
-            // label17
+            // labelSS14
             // 
-            this.label17.AutoSize = true;
-            this.label17.Location = new System.Drawing.Point(365, 442);
-            this.label17.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label17.Name = "label17";
-            this.label17.Size = new System.Drawing.Size(53, 17);
-            this.label17.TabIndex = 72;
-            this.label17.Text = "Secret:";
+            this.labelSS14.AutoSize = true;
+            this.labelSS14.Location = new System.Drawing.Point(365, 442);
+            this.labelSS14.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS14.Name = "labelSS14";
+            this.labelSS14.Size = new System.Drawing.Size(53, 17);
+            this.labelSS14.TabIndex = 72;
+            this.labelSS14.Text = "Secret:";
             // 
-            // label18
+            // labelSS13
             // 
-            this.label18.AutoSize = true;
-            this.label18.Location = new System.Drawing.Point(365, 412);
-            this.label18.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label18.Name = "label18";
-            this.label18.Size = new System.Drawing.Size(53, 17);
-            this.label18.TabIndex = 73;
-            this.label18.Text = "Secret:";
+            this.labelSS13.AutoSize = true;
+            this.labelSS13.Location = new System.Drawing.Point(365, 412);
+            this.labelSS13.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS13.Name = "labelSS13";
+            this.labelSS13.Size = new System.Drawing.Size(53, 17);
+            this.labelSS13.TabIndex = 73;
+            this.labelSS13.Text = "Secret:";
             // 
             // labelIP14
             // 
@@ -843,25 +843,25 @@ namespace ConfigurationManager
             this.textBoxSS11.TabIndex = 21;
             this.textBoxSS11.UseSystemPasswordChar = true;
             // 
-            // label21
+            // labelSS12
             // 
-            this.label21.AutoSize = true;
-            this.label21.Location = new System.Drawing.Point(365, 380);
-            this.label21.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label21.Name = "label21";
-            this.label21.Size = new System.Drawing.Size(53, 17);
-            this.label21.TabIndex = 60;
-            this.label21.Text = "Secret:";
+            this.labelSS12.AutoSize = true;
+            this.labelSS12.Location = new System.Drawing.Point(365, 380);
+            this.labelSS12.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS12.Name = "labelSS12";
+            this.labelSS12.Size = new System.Drawing.Size(53, 17);
+            this.labelSS12.TabIndex = 60;
+            this.labelSS12.Text = "Secret:";
             // 
-            // label22
+            // labelSS11
             // 
-            this.label22.AutoSize = true;
-            this.label22.Location = new System.Drawing.Point(365, 351);
-            this.label22.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label22.Name = "label22";
-            this.label22.Size = new System.Drawing.Size(53, 17);
-            this.label22.TabIndex = 61;
-            this.label22.Text = "Secret:";
+            this.labelSS11.AutoSize = true;
+            this.labelSS11.Location = new System.Drawing.Point(365, 351);
+            this.labelSS11.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS11.Name = "labelSS11";
+            this.labelSS11.Size = new System.Drawing.Size(53, 17);
+            this.labelSS11.TabIndex = 61;
+            this.labelSS11.Text = "Secret:";
             // 
             // labelIP12
             // 
@@ -957,25 +957,25 @@ namespace ConfigurationManager
             this.textBoxSS9.TabIndex = 17;
             this.textBoxSS9.UseSystemPasswordChar = true;
             // 
-            // label25
+            // labelSS10
             // 
-            this.label25.AutoSize = true;
-            this.label25.Location = new System.Drawing.Point(365, 319);
-            this.label25.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label25.Name = "label25";
-            this.label25.Size = new System.Drawing.Size(53, 17);
-            this.label25.TabIndex = 48;
-            this.label25.Text = "Secret:";
+            this.labelSS10.AutoSize = true;
+            this.labelSS10.Location = new System.Drawing.Point(365, 319);
+            this.labelSS10.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS10.Name = "labelSS10";
+            this.labelSS10.Size = new System.Drawing.Size(53, 17);
+            this.labelSS10.TabIndex = 48;
+            this.labelSS10.Text = "Secret:";
             // 
-            // label26
+            // labelSS9
             // 
-            this.label26.AutoSize = true;
-            this.label26.Location = new System.Drawing.Point(365, 289);
-            this.label26.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label26.Name = "label26";
-            this.label26.Size = new System.Drawing.Size(53, 17);
-            this.label26.TabIndex = 49;
-            this.label26.Text = "Secret:";
+            this.labelSS9.AutoSize = true;
+            this.labelSS9.Location = new System.Drawing.Point(365, 289);
+            this.labelSS9.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS9.Name = "labelSS9";
+            this.labelSS9.Size = new System.Drawing.Size(53, 17);
+            this.labelSS9.TabIndex = 49;
+            this.labelSS9.Text = "Secret:";
             // 
             // labelIP10
             // 
@@ -1071,25 +1071,25 @@ namespace ConfigurationManager
             this.textBoxSS7.TabIndex = 13;
             this.textBoxSS7.UseSystemPasswordChar = true;
             // 
-            // label5
+            // labelSS8
             // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(364, 257);
-            this.label5.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(53, 17);
-            this.label5.TabIndex = 36;
-            this.label5.Text = "Secret:";
+            this.labelSS8.AutoSize = true;
+            this.labelSS8.Location = new System.Drawing.Point(364, 257);
+            this.labelSS8.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS8.Name = "labelSS8";
+            this.labelSS8.Size = new System.Drawing.Size(53, 17);
+            this.labelSS8.TabIndex = 36;
+            this.labelSS8.Text = "Secret:";
             // 
-            // label6
+            // labelSS7
             // 
-            this.label6.AutoSize = true;
-            this.label6.Location = new System.Drawing.Point(364, 228);
-            this.label6.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(53, 17);
-            this.label6.TabIndex = 37;
-            this.label6.Text = "Secret:";
+            this.labelSS7.AutoSize = true;
+            this.labelSS7.Location = new System.Drawing.Point(364, 228);
+            this.labelSS7.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS7.Name = "labelSS7";
+            this.labelSS7.Size = new System.Drawing.Size(53, 17);
+            this.labelSS7.TabIndex = 37;
+            this.labelSS7.Text = "Secret:";
             // 
             // labelIP8
             // 
@@ -1185,25 +1185,25 @@ namespace ConfigurationManager
             this.textBoxSS5.TabIndex = 9;
             this.textBoxSS5.UseSystemPasswordChar = true;
             // 
-            // label9
+            // labelSS6
             // 
-            this.label9.AutoSize = true;
-            this.label9.Location = new System.Drawing.Point(364, 196);
-            this.label9.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label9.Name = "label9";
-            this.label9.Size = new System.Drawing.Size(53, 17);
-            this.label9.TabIndex = 24;
-            this.label9.Text = "Secret:";
+            this.labelSS6.AutoSize = true;
+            this.labelSS6.Location = new System.Drawing.Point(364, 196);
+            this.labelSS6.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS6.Name = "labelSS6";
+            this.labelSS6.Size = new System.Drawing.Size(53, 17);
+            this.labelSS6.TabIndex = 24;
+            this.labelSS6.Text = "Secret:";
             // 
-            // label10
+            // labelSS5
             // 
-            this.label10.AutoSize = true;
-            this.label10.Location = new System.Drawing.Point(364, 166);
-            this.label10.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label10.Name = "label10";
-            this.label10.Size = new System.Drawing.Size(53, 17);
-            this.label10.TabIndex = 25;
-            this.label10.Text = "Secret:";
+            this.labelSS5.AutoSize = true;
+            this.labelSS5.Location = new System.Drawing.Point(364, 166);
+            this.labelSS5.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS5.Name = "labelSS5";
+            this.labelSS5.Size = new System.Drawing.Size(53, 17);
+            this.labelSS5.TabIndex = 25;
+            this.labelSS5.Text = "Secret:";
             // 
             // labelIP6
             // 
@@ -1299,25 +1299,25 @@ namespace ConfigurationManager
             this.textBoxSS3.TabIndex = 5;
             this.textBoxSS3.UseSystemPasswordChar = true;
             // 
-            // label1
+            // labelSS4
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(364, 134);
-            this.label1.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(53, 17);
-            this.label1.TabIndex = 12;
-            this.label1.Text = "Secret:";
+            this.labelSS4.AutoSize = true;
+            this.labelSS4.Location = new System.Drawing.Point(364, 134);
+            this.labelSS4.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS4.Name = "labelSS4";
+            this.labelSS4.Size = new System.Drawing.Size(53, 17);
+            this.labelSS4.TabIndex = 12;
+            this.labelSS4.Text = "Secret:";
             // 
-            // label2
+            // labelSS3
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(364, 105);
-            this.label2.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(53, 17);
-            this.label2.TabIndex = 13;
-            this.label2.Text = "Secret:";
+            this.labelSS3.AutoSize = true;
+            this.labelSS3.Location = new System.Drawing.Point(364, 105);
+            this.labelSS3.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelSS3.Name = "labelSS3";
+            this.labelSS3.Size = new System.Drawing.Size(53, 17);
+            this.labelSS3.TabIndex = 13;
+            this.labelSS3.Text = "Secret:";
             // 
             // labelIP4
             // 
@@ -1498,8 +1498,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP19;
         private TextBox textBoxSS20;
         private TextBox textBoxSS19;
-        private Label label29;
-        private Label label30;
+        private Label labelSS20;
+        private Label labelSS19;
         private Label labelIP20;
         private Label labelIP19;
         private Button buttonPing18;
@@ -1510,8 +1510,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP17;
         private TextBox textBoxSS18;
         private TextBox textBoxSS17;
-        private Label label33;
-        private Label label34;
+        private Label labelSS18;
+        private Label labelSS17;
         private Label labelIP18;
         private Label labelIP17;
         private Button buttonPing16;
@@ -1522,8 +1522,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP15;
         private TextBox textBoxSS16;
         private TextBox textBoxSS15;
-        private Label label13;
-        private Label label14;
+        private Label labelSS16;
+        private Label labelSS15;
         private Label labelIP16;
         private Label labelIP15;
         private Button buttonPing14;
@@ -1534,8 +1534,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP13;
         private TextBox textBoxSS14;
         private TextBox textBoxSS13;
-        private Label label17;
-        private Label label18;
+        private Label labelSS14;
+        private Label labelSS13;
         private Label labelIP14;
         private Label labelIP13;
         private Button buttonPing12;
@@ -1546,8 +1546,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP11;
         private TextBox textBoxSS12;
         private TextBox textBoxSS11;
-        private Label label21;
-        private Label label22;
+        private Label labelSS12;
+        private Label labelSS11;
         private Label labelIP12;
         private Label labelIP11;
         private Button buttonPing10;
@@ -1558,8 +1558,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP9;
         private TextBox textBoxSS10;
         private TextBox textBoxSS9;
-        private Label label25;
-        private Label label26;
+        private Label labelSS10;
+        private Label labelSS9;
         private Label labelIP10;
         private Label labelIP9;
         private Button buttonPing8;
@@ -1570,8 +1570,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP7;
         private TextBox textBoxSS8;
         private TextBox textBoxSS7;
-        private Label label5;
-        private Label label6;
+        private Label labelSS8;
+        private Label labelSS7;
         private Label labelIP8;
         private Label labelIP7;
         private Button buttonPing6;
@@ -1582,8 +1582,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP5;
         private TextBox textBoxSS6;
         private TextBox textBoxSS5;
-        private Label label9;
-        private Label label10;
+        private Label labelSS6;
+        private Label labelSS5;
         private Label labelIP6;
         private Label labelIP5;
         private Button buttonPing4;
@@ -1594,8 +1594,8 @@ namespace ConfigurationManager
         private TextBox textBoxIP3;
         private TextBox textBoxSS4;
         private TextBox textBoxSS3;
-        private Label label1;
-        private Label label2;
+        private Label labelSS4;
+        private Label labelSS3;
         private Label labelIP4;
         private Label labelIP3;
         private Button buttonPing2;

@@ -74,9 +74,9 @@ namespace ConfigurationManager
                 DialogResult = DialogResult.OK;
         }
 
-        protected void Ping(TextBox ip)
+        protected void Ping(TextBox textBoxIp)
         {
-            if (!string.IsNullOrEmpty(ip.Text))
+            if (!string.IsNullOrEmpty(textBoxIp.Text))
             {
                 var ping = new Ping();
                 try
@@ -84,12 +84,12 @@ namespace ConfigurationManager
                     // Send blocks the UI thread until a reply arrives or the default timeout runs
                     // out. A host name is accepted as well as an address, and a name that cannot
                     // be resolved throws into the catch below.
-                    var reply = ping.Send(ip.Text);
+                    var reply = ping.Send(textBoxIp.Text);
 
                     if (reply == null)
                     {
                         tbxStatus.Text = @"Ping failed. No response returned";
-                        ip.ForeColor = Color.Red;
+                        textBoxIp.ForeColor = Color.Red;
                         ping.Dispose();
                     }
                     else
@@ -98,15 +98,15 @@ namespace ConfigurationManager
                         {
                             case IPStatus.Success:
                                 tbxStatus.Text = $@"Reply From {reply.Address} : time={reply.RoundtripTime} TTL={reply.Options?.Ttl} BufferLength={reply.Buffer.Length}";
-                                ip.ForeColor = Color.Green;
+                                textBoxIp.ForeColor = Color.Green;
                                 break;
                             case IPStatus.TimedOut:
                                 tbxStatus.Text = @"Ping failed. The request timed out.";
-                                ip.ForeColor = Color.Red;
+                                textBoxIp.ForeColor = Color.Red;
                                 break;
                             default:
                                 tbxStatus.Text = $@"Ping failed.{reply.Status}";
-                                ip.ForeColor = Color.Red;
+                                textBoxIp.ForeColor = Color.Red;
                                 break;
                         }
 
@@ -116,7 +116,7 @@ namespace ConfigurationManager
                 catch (Exception error)
                 {
                     tbxStatus.Text = $@"Ping failed. {error.Message}";
-                    ip.ForeColor = Color.Red;
+                    textBoxIp.ForeColor = Color.Red;
                     ping.Dispose();
                 }
             }
@@ -129,9 +129,9 @@ namespace ConfigurationManager
             for (int i = 1; i <= 20; i++)
             {
                 //groupBoxAllowIPConnection
-                ((Label)Controls["groupBoxAllowIPConnection"].Controls["labelIP" + i.ToString()]).Text = @"IP" + i.ToString() + @":";
-                ((Button)Controls["groupBoxAllowIPConnection"].Controls["buttonPing" + i.ToString()]).Click += buttonPing_Click;
-                ((Button)Controls["groupBoxAllowIPConnection"].Controls["buttonShow" + i.ToString()]).Click += buttonShow_Click;
+                Controls["groupBoxAllowIPConnection"].Controls["labelIP" + i.ToString()].Text = @"IP" + i.ToString() + @":";
+                Controls["groupBoxAllowIPConnection"].Controls["buttonPing" + i.ToString()].Click += buttonPing_Click;
+                Controls["groupBoxAllowIPConnection"].Controls["buttonShow" + i.ToString()].Click += buttonShow_Click;
             }
 
             ReadXml();
@@ -181,9 +181,9 @@ namespace ConfigurationManager
 
                 if (root.HasChildNodes)
                 {
-                    var node = _doc.SelectNodes(@"/appSettings/radius/ClientList/Client");
+                    var clientNodes = _doc.SelectNodes(@"/appSettings/radius/ClientList/Client");
 
-                    if (node == null)
+                    if (clientNodes == null)
                     {
                         tbxStatus.Text = @"_doc.SelectSingleNode(appSettings/radius/ClientList/Client) failed.";
 
@@ -196,7 +196,7 @@ namespace ConfigurationManager
                     // a row, and one whose IP is empty still uses up its row, leaving that row
                     // blank. There are twenty rows, so a twenty-first filled Client finds no text
                     // box and ends in the catch below.
-                    foreach (XmlNode xmlNode in node)
+                    foreach (XmlNode xmlNode in clientNodes)
                     {
                         if (xmlNode.HasChildNodes)
                         {
@@ -221,25 +221,25 @@ namespace ConfigurationManager
            
         }
 
-        private bool IsFieldInnerTextEmpty(XmlNode xl)
+        private bool IsFieldInnerTextEmpty(XmlNode node)
         {
             // A missing element is treated the same as an empty one.
-            return (xl == null || string.IsNullOrEmpty(xl.InnerText));
+            return (node == null || string.IsNullOrEmpty(node.InnerText));
         }
 
-        private static void GetField(XmlNode xl, Control ctl)
+        private static void GetField(XmlNode node, Control control)
         {
             // A missing element leaves the control's current text unchanged.
-            if (xl != null)
-                ctl.Text = xl.InnerText;
+            if (node != null)
+                control.Text = node.InnerText;
         }
 
-        private void SetField(XmlNode xl, Control ctl)
+        private void SetField(XmlNode node, Control control)
         {
-            if (xl != null)
-                if (!ctl.Text.Equals(xl.InnerText))
+            if (node != null)
+                if (!control.Text.Equals(node.InnerText))
                 {
-                    xl.InnerText = ctl.Text;
+                    node.InnerText = control.Text;
                 }
         }
 
@@ -301,11 +301,11 @@ namespace ConfigurationManager
                     {
                         var clientNode = _doc.CreateNode(XmlNodeType.Element, "Client", "");
                         
-                        var childNode = root.AppendChild(clientNode);
+                        root.AppendChild(clientNode);
 
-                        var xe1 = _doc.CreateElement("SS");
-                        xe1.InnerText = textBoxSs.Text;
-                        childNode.AppendChild(xe1);
+                        var ssElement = _doc.CreateElement("SS");
+                        ssElement.InnerText = textBoxSs.Text;
+                        clientNode.AppendChild(ssElement);
 
                         if (!IsValidIpAddress(textBoxIp))
                         {
@@ -318,9 +318,9 @@ namespace ConfigurationManager
                                 textBoxIp.ForeColor = Color.Black;
                         }
 
-                        var xe2 = _doc.CreateElement("IP");
-                        xe2.InnerText = textBoxIp.Text;
-                        childNode.AppendChild(xe2);
+                        var ipElement = _doc.CreateElement("IP");
+                        ipElement.InnerText = textBoxIp.Text;
+                        clientNode.AppendChild(ipElement);
                     }
                 }
 
